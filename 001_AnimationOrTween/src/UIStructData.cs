@@ -139,7 +139,8 @@ public enum UIMode
     /// <summary>
     /// 关于界面
     /// </summary>
-    AboutUI
+    AboutUI,
+    None
 }
 /// <summary>
 /// Server request types, a separate type from UIMode. Members are numbered implicitly by position,

@@ -42,6 +42,10 @@ public class Config : MonoBehaviour {
     /// Used in seconds, as both the tween duration and the coroutine wait in AnimUtils.
     /// </summary>
     public static float animSpeed = 0.3f;
+    /// <summary>
+    /// Prefix of every request path in HttpPost; the start points it at the server in use.
+    /// </summary>
+    public static string serverUrl = "http://203.0.113.10/XPRO/";
     public static bool isAutoLogin = false;//默认每次登录输入
     public static string isNewMessage = "0";
     /// <summary>

@@ -34,7 +34,7 @@ public class HttpPost : MonoBehaviour
             postData.Add("password", Base64.Base64Encrypt(password, new UTF8Encoding()));
             postData.Add("account", account);
             postData.Add("user_name", username);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appUserInfo/saveUserInfo.do", postData, EventModule.Register, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appUserInfo/saveUserInfo.do", postData, EventModule.Register, gameObject));
         }
         catch (Exception ex)
         {
@@ -49,7 +49,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("phone", phone);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appUserCode/saveUserCode.do", postData, EventModule.Validation, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appUserCode/saveUserCode.do", postData, EventModule.Validation, gameObject));
         }
         catch (Exception ex)
         {
@@ -66,7 +66,7 @@ public class HttpPost : MonoBehaviour
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("user_id", user_id);
             postData.Add("user_name", user_name);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appUserInfo/editUsernameByUid.do", postData, EventModule.EditUsernameByUid, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appUserInfo/editUsernameByUid.do", postData, EventModule.EditUsernameByUid, gameObject));
         }
         catch (Exception ex)
         {
@@ -82,7 +82,7 @@ public class HttpPost : MonoBehaviour
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("user_id", user_id);
             postData.Add("phone", telephone);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appUserInfo/editUserPhoneByUid.do", postData, EventModule.EditPhoneByUid, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appUserInfo/editUserPhoneByUid.do", postData, EventModule.EditPhoneByUid, gameObject));
         }
         catch (Exception ex)
         {
@@ -100,7 +100,7 @@ public class HttpPost : MonoBehaviour
             postData.Add("user_id", user_id);
             postData.Add("old_password", Base64.Base64Encrypt(old_password, new UTF8Encoding()));
             postData.Add("new_password", Base64.Base64Encrypt(new_password, new UTF8Encoding()));
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appUserInfo/editUserPasswordByUid.do", postData, EventModule.EditPasswordByUid, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appUserInfo/editUserPasswordByUid.do", postData, EventModule.EditPasswordByUid, gameObject));
         }
         catch (Exception ex)
         {
@@ -117,7 +117,7 @@ public class HttpPost : MonoBehaviour
             postData.Add("account", account);
             postData.Add("password", Base64.Base64Encrypt(password, new UTF8Encoding()));
             postData.Add("phone", phone);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appUserInfo/getUserInfo.do", postData, EventModule.Login, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appUserInfo/getUserInfo.do", postData, EventModule.Login, gameObject));
         }
         catch (Exception ex)
         {
@@ -134,7 +134,7 @@ public class HttpPost : MonoBehaviour
             postData.Add("phone", phone);
             postData.Add("validation_code", validation_code);
             postData.Add("new_password", Base64.Base64Encrypt(new_password, new UTF8Encoding()));
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appUserInfo/findpassword.do", postData, EventModule.ForgetPassword, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appUserInfo/findpassword.do", postData, EventModule.ForgetPassword, gameObject));
         }
         catch (Exception ex)
         {
@@ -149,7 +149,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("user_id", user_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appUserInfo/getTokenLogin.do", postData, EventModule.LoginAuto, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appUserInfo/getTokenLogin.do", postData, EventModule.LoginAuto, gameObject));
         }
         catch (Exception ex)
         {
@@ -164,7 +164,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("search_name", search_name);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appSchoolInfo/findSchoolListBySchool.do", postData, EventModule.FindSchool, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appSchoolInfo/findSchoolListBySchool.do", postData, EventModule.FindSchool, gameObject));
         }
         catch (Exception ex)
         {
@@ -181,7 +181,7 @@ public class HttpPost : MonoBehaviour
             postData.Add("school_name", school_name);
             postData.Add("category_id", category_id);
             postData.Add("pagecount", pagecount);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appSchoolInfo/findShopsInfoByCategory.do", postData, EventModule.SearchProductByCategoryId, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appSchoolInfo/findShopsInfoByCategory.do", postData, EventModule.SearchProductByCategoryId, gameObject));
         }
         catch (Exception ex)
         {
@@ -197,7 +197,7 @@ public class HttpPost : MonoBehaviour
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("school_name", school_name);
             postData.Add("shops_id", shops_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appShopInfo/findShopsInfoByShopsId.do", postData, EventModule.SearchShopByShopId, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appShopInfo/findShopsInfoByShopsId.do", postData, EventModule.SearchShopByShopId, gameObject));
         }
         catch (Exception ex)
         {
@@ -213,7 +213,7 @@ public class HttpPost : MonoBehaviour
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("shops_id", shops_id);
             postData.Add("phone", phone);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appShopInfo/findShopTelByShopId.do", postData, EventModule.SearchShopTelByShopId, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appShopInfo/findShopTelByShopId.do", postData, EventModule.SearchShopTelByShopId, gameObject));
         }
         catch (Exception ex)
         {
@@ -229,7 +229,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("category_id", "1111");
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appSchoolInfo/findCategoryByCategoryName.do", postData, EventModule.GetCategory, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appSchoolInfo/findCategoryByCategoryName.do", postData, EventModule.GetCategory, gameObject));
         }
         catch (Exception ex)
         {
@@ -245,7 +245,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("new_id", "1111");
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appInformation/findListInformation.do", postData, EventModule.GetInformationList, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appInformation/findListInformation.do", postData, EventModule.GetInformationList, gameObject));
         }
         catch (Exception ex)
         {
@@ -261,7 +261,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("news_id", news_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appInformation/findInformationByNewsId.do", postData, EventModule.GetInfoDetail, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appInformation/findInformationByNewsId.do", postData, EventModule.GetInfoDetail, gameObject));
         }
         catch (Exception ex)
         {
@@ -276,7 +276,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("user_id", "111");
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appUserReceivingCity/findListCity.do", postData, EventModule.GetAddressList, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appUserReceivingCity/findListCity.do", postData, EventModule.GetAddressList, gameObject));
         }
         catch (Exception ex)
         {
@@ -298,7 +298,7 @@ public class HttpPost : MonoBehaviour
             postData.Add("province_id", receivingModel.re_province_id);
             postData.Add("city_id", receivingModel.re_city_id);
             postData.Add("area_id", receivingModel.re_area_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appReceiving/saveReceiving.do", postData, EventModule.SaveReceiving, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appReceiving/saveReceiving.do", postData, EventModule.SaveReceiving, gameObject));
         }
         catch (Exception ex)
         {
@@ -313,7 +313,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("user_id", user_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appReceiving/findReceivingListByUserId.do", postData, EventModule.FindReceivingListByUserId, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appReceiving/findReceivingListByUserId.do", postData, EventModule.FindReceivingListByUserId, gameObject));
         }
         catch (Exception ex)
         {
@@ -328,7 +328,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("re_id", re_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appReceiving/findReceivingByReId.do", postData, EventModule.FindReceivingByReId, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appReceiving/findReceivingByReId.do", postData, EventModule.FindReceivingByReId, gameObject));
         }
         catch (Exception ex)
         {
@@ -350,7 +350,7 @@ public class HttpPost : MonoBehaviour
             postData.Add("province_id", receivingModel.re_province_id);
             postData.Add("city_id", receivingModel.re_city_id);
             postData.Add("area_id", receivingModel.re_area_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appReceiving/editReceiving.do", postData, EventModule.EditReceiving, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appReceiving/editReceiving.do", postData, EventModule.EditReceiving, gameObject));
         }
         catch (Exception ex)
         {
@@ -365,7 +365,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("re_id", re_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appReceiving/deleteReceivingByReId.do", postData, EventModule.DeleteReceiving, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appReceiving/deleteReceivingByReId.do", postData, EventModule.DeleteReceiving, gameObject));
         }
         catch (Exception ex)
         {
@@ -381,7 +381,7 @@ public class HttpPost : MonoBehaviour
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("re_id", re_id);
             postData.Add("user_id", user_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appReceiving/editReceivingIsdefault.do", postData, EventModule.EditReceivingIsdefault, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appReceiving/editReceivingIsdefault.do", postData, EventModule.EditReceivingIsdefault, gameObject));
         }
         catch (Exception ex)
         {
@@ -396,7 +396,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("user_id", user_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appReceiving/findReceivingDefaultByReId.do", postData, EventModule.FindReceivingDefaultByUserId, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appReceiving/findReceivingDefaultByReId.do", postData, EventModule.FindReceivingDefaultByUserId, gameObject));
         }
         catch (Exception ex)
         {
@@ -418,7 +418,7 @@ public class HttpPost : MonoBehaviour
             postData.Add("num_day", submitOrderModel.time);
             postData.Add("count_price", submitOrderModel.total_price);
             postData.Add("re_id", submitOrderModel.re_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appOrderInfo/saveOrderInfo.do", postData, EventModule.SubmitOrder, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appOrderInfo/saveOrderInfo.do", postData, EventModule.SubmitOrder, gameObject));
         }
         catch (Exception ex)
         {
@@ -434,7 +434,7 @@ public class HttpPost : MonoBehaviour
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("trade_status", trade_status);
             postData.Add("user_id", user_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appOrderInfo/findOrderInfoByTradeStatus.do", postData, EventModule.FindOrderListByStatus, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appOrderInfo/findOrderInfoByTradeStatus.do", postData, EventModule.FindOrderListByStatus, gameObject));
         }
         catch (Exception ex)
         {
@@ -449,7 +449,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("order_id", order_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appOrderInfo/findOrderInfoByOrderId.do", postData, EventModule.GetOrderInfoByOrderId, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appOrderInfo/findOrderInfoByOrderId.do", postData, EventModule.GetOrderInfoByOrderId, gameObject));
         }
         catch (Exception ex)
         {
@@ -464,7 +464,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("user_id", user_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appComment/findCommentListByUserId.do", postData, EventModule.GetEvaluationList, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appComment/findCommentListByUserId.do", postData, EventModule.GetEvaluationList, gameObject));
         }
         catch (Exception ex)
         {
@@ -479,7 +479,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("user_id", user_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appVersionNum/findNewVersionNum.do", postData, EventModule.GetNewVersion, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appVersionNum/findNewVersionNum.do", postData, EventModule.GetNewVersion, gameObject));
         }
         catch (Exception ex)
         {
@@ -502,7 +502,7 @@ public class HttpPost : MonoBehaviour
             postData.Add("food_mark", submitEvaluationModel.food_mark);
             postData.Add("coach_mark", submitEvaluationModel.coach_mark);
             postData.Add("order_id", submitEvaluationModel.order_id);
-            StartCoroutine(HttpPostHandlerCommentInfo("http://203.0.113.10/XPRO/appComment/saveCommentInfo.do", postData, submitEvaluationModel, EventModule.SaveCommentInfo, gameObject));
+            StartCoroutine(HttpPostHandlerCommentInfo(Config.serverUrl + "appComment/saveCommentInfo.do", postData, submitEvaluationModel, EventModule.SaveCommentInfo, gameObject));
         }
         catch (Exception ex)
         {
@@ -523,7 +523,7 @@ public class HttpPost : MonoBehaviour
             postData.Add("trade_no", string.Empty);
             postData.Add("transaction_type", transaction_type);
             postData.Add("out_trade_no", out_trade_no);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appOrderInfo/saveSuccessOrderInfo.do", postData, EventModule.SaveSuccessOrderInfo, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appOrderInfo/saveSuccessOrderInfo.do", postData, EventModule.SaveSuccessOrderInfo, gameObject));
         }
         catch (Exception ex)
         {
@@ -541,7 +541,7 @@ public class HttpPost : MonoBehaviour
             postData.Add("shops_id", shops_id);
             postData.Add("phone", phone);
             postData.Add("trade_num", trade_num);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appUserShopsCode/saveUserShopsCode.do", postData, EventModule.PaySuccessSms, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appUserShopsCode/saveUserShopsCode.do", postData, EventModule.PaySuccessSms, gameObject));
         }
         catch (Exception ex)
         {
@@ -554,7 +554,7 @@ public class HttpPost : MonoBehaviour
     {
         try
         {
-            StartCoroutine(HttpPostEditHeadImage("http://203.0.113.10/XPRO/appUserInfo/editUserImgByUserId.do", user_id, img, gameObject));
+            StartCoroutine(HttpPostEditHeadImage(Config.serverUrl + "appUserInfo/editUserImgByUserId.do", user_id, img, gameObject));
         }
         catch (Exception ex)
         {
@@ -569,7 +569,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("school_name", school_name);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appSchoolInfo/findInterestShopsInfo.do", postData, EventModule.InterestShopInfo, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appSchoolInfo/findInterestShopsInfo.do", postData, EventModule.InterestShopInfo, gameObject));
         }
         catch (Exception ex)
         {
@@ -588,7 +588,7 @@ public class HttpPost : MonoBehaviour
             postData.Add("sex", sex);
             postData.Add("imgurl", imgurl);
             postData.Add("login_type", login_type);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appUserInfo/findQQAndWeiboByLogin.do", postData, EventModule.FindQQAndWeiboByLogin, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appUserInfo/findQQAndWeiboByLogin.do", postData, EventModule.FindQQAndWeiboByLogin, gameObject));
         }
         catch (Exception ex)
         {
@@ -604,7 +604,7 @@ public class HttpPost : MonoBehaviour
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("uid", uid);
             postData.Add("phone", phone);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appUserInfo/editPhoneByUid.do", postData, EventModule.EditPhoneQQAndSina, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appUserInfo/editPhoneByUid.do", postData, EventModule.EditPhoneQQAndSina, gameObject));
         }
         catch (Exception ex)
         {
@@ -620,7 +620,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("user_id", user_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appMyRedInfo/saveMyRed.do", postData, EventModule.RedBagSave, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appMyRedInfo/saveMyRed.do", postData, EventModule.RedBagSave, gameObject));
         }
         catch (Exception ex)
         {
@@ -636,7 +636,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("user_id", user_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appMyRedInfo/findRedBagList.do", postData, EventModule.MyHongBao, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appMyRedInfo/findRedBagList.do", postData, EventModule.MyHongBao, gameObject));
         }
         catch (Exception ex)
         {
@@ -651,7 +651,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("user_id", user_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appHappyCategory/findListHappyCategory.do", postData, EventModule.FindListHappyCategory, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appHappyCategory/findListHappyCategory.do", postData, EventModule.FindListHappyCategory, gameObject));
         }
         catch (Exception ex)
         {
@@ -666,7 +666,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("user_id", user_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appMyRedInfo/findRedStartTime.do", postData, EventModule.FindRedStartTime, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appMyRedInfo/findRedStartTime.do", postData, EventModule.FindRedStartTime, gameObject));
         }
         catch (Exception ex)
         {
@@ -681,7 +681,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("category_id", category_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appHappyShopping/findListHappyShopping.do", postData, EventModule.FindListHappyShopping, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appHappyShopping/findListHappyShopping.do", postData, EventModule.FindListHappyShopping, gameObject));
         }
         catch (Exception ex)
         {
@@ -701,7 +701,7 @@ public class HttpPost : MonoBehaviour
             postData.Add("category_id", category_id);
             postData.Add("count_price", count_price);
             postData.Add("re_id", re_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appHappyOrderInfo/saveHappyOrderInfo.do", postData, EventModule.SaveHappyOrderInfo, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appHappyOrderInfo/saveHappyOrderInfo.do", postData, EventModule.SaveHappyOrderInfo, gameObject));
         }
         catch (Exception ex)
         {
@@ -717,7 +717,7 @@ public class HttpPost : MonoBehaviour
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("user_id", user_id);
             postData.Add("trade_status", trade_status);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appHappyOrderInfo/findHappyOrderInfoByUserId.do", postData, EventModule.FindHappyOrderInfoByUserId, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appHappyOrderInfo/findHappyOrderInfoByUserId.do", postData, EventModule.FindHappyOrderInfoByUserId, gameObject));
         }
         catch (Exception ex)
         {
@@ -738,7 +738,7 @@ public class HttpPost : MonoBehaviour
             postData.Add("trade_no", string.Empty);
             postData.Add("transaction_type", transaction_type);
             postData.Add("out_trade_no", out_trade_no);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appHappyOrderInfo/saveSuccessHappyOrderInfo.do", postData, EventModule.SaveSuccessHappyOrderInfo, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appHappyOrderInfo/saveSuccessHappyOrderInfo.do", postData, EventModule.SaveSuccessHappyOrderInfo, gameObject));
         }
         catch (Exception ex)
         {
@@ -753,7 +753,7 @@ public class HttpPost : MonoBehaviour
         {
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("comm_id", comm_id);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appHappyShopping/findShopsInfoByShopsId.do", postData, EventModule.OnePayInfoByCommId, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appHappyShopping/findShopsInfoByShopsId.do", postData, EventModule.OnePayInfoByCommId, gameObject));
         }
         catch (Exception ex)
         {
@@ -769,7 +769,7 @@ public class HttpPost : MonoBehaviour
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("order_id", order_id);
             postData.Add("comm_type", comm_type);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appHappyOrderInfo/findOrderInfoByOrderId.do", postData, EventModule.FindOrderInfoByOrderId, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appHappyOrderInfo/findOrderInfoByOrderId.do", postData, EventModule.FindOrderInfoByOrderId, gameObject));
         }
         catch (Exception ex)
         {
@@ -786,7 +786,7 @@ public class HttpPost : MonoBehaviour
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("user_id", user_id);
             postData.Add("trade_num", trade_num);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appOrderInfo/userRefundAudit.do", postData, EventModule.UserRefundAudit, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appOrderInfo/userRefundAudit.do", postData, EventModule.UserRefundAudit, gameObject));
         }
         catch (Exception ex)
         {
@@ -802,7 +802,7 @@ public class HttpPost : MonoBehaviour
             Dictionary<string, string> postData = new Dictionary<string, string>();
             postData.Add("user_id", user_id);
             postData.Add("trade_num", trade_num);
-            StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appHappyOrderInfo/userRefundAudit.do", postData, EventModule.UserHappyRefundAudit, gameObject));
+            StartCoroutine(HttpPostHandler(Config.serverUrl + "appHappyOrderInfo/userRefundAudit.do", postData, EventModule.UserHappyRefundAudit, gameObject));
         }
         catch (Exception ex)
         {
@@ -815,7 +815,7 @@ public class HttpPost : MonoBehaviour
     {
         Dictionary<string, string> postData = new Dictionary<string, string>();
         postData.Add("user_id", user_id);
-        StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appMyIntegralInfo/findMyIntegralList.do", postData, EventModule.MyIntegral, gameObject));
+        StartCoroutine(HttpPostHandler(Config.serverUrl + "appMyIntegralInfo/findMyIntegralList.do", postData, EventModule.MyIntegral, gameObject));
     }
 
     //是否有新消息
@@ -823,7 +823,7 @@ public class HttpPost : MonoBehaviour
     {
         Dictionary<string, string> postData = new Dictionary<string, string>();
         postData.Add("user_id", user_id);
-        StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appInformation/findInformationByUserId.do", postData, EventModule.NewMessage, gameObject));
+        StartCoroutine(HttpPostHandler(Config.serverUrl + "appInformation/findInformationByUserId.do", postData, EventModule.NewMessage, gameObject));
     }
 
     //修改是否有新消息
@@ -831,7 +831,7 @@ public class HttpPost : MonoBehaviour
     {
         Dictionary<string, string> postData = new Dictionary<string, string>();
         postData.Add("user_id", user_id);
-        StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appInformation/editInformationByUserId.do", postData, EventModule.UpdateNewMessage, gameObject));
+        StartCoroutine(HttpPostHandler(Config.serverUrl + "appInformation/editInformationByUserId.do", postData, EventModule.UpdateNewMessage, gameObject));
     }
 
     //首页轮播图
@@ -839,7 +839,7 @@ public class HttpPost : MonoBehaviour
     {
         Dictionary<string, string> postData = new Dictionary<string, string>();
         postData.Add("user_id", user_id);
-        StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appSlides/findSlidesImgs.do", postData, EventModule.FindSlidesImgs, gameObject));
+        StartCoroutine(HttpPostHandler(Config.serverUrl + "appSlides/findSlidesImgs.do", postData, EventModule.FindSlidesImgs, gameObject));
     }
 
     //轮播图查看后修改状态
@@ -847,7 +847,7 @@ public class HttpPost : MonoBehaviour
     {
         Dictionary<string, string> postData = new Dictionary<string, string>();
         postData.Add("slide_id", slide_id);
-        StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appSlides/editSlidesImgsBySlideId.do", postData, EventModule.EditSlidesImgsBySlideId, gameObject));
+        StartCoroutine(HttpPostHandler(Config.serverUrl + "appSlides/editSlidesImgsBySlideId.do", postData, EventModule.EditSlidesImgsBySlideId, gameObject));
     }
 
     //用户取消订单
@@ -856,7 +856,7 @@ public class HttpPost : MonoBehaviour
         Dictionary<string, string> postData = new Dictionary<string, string>();
         postData.Add("user_id", user_id);
         postData.Add("trade_num", trade_num);
-        StartCoroutine(HttpPostHandler("http://203.0.113.10/XPRO/appOrderInfo/userResetOrder.do", postData, EventModule.CancelOrder, gameObject));
+        StartCoroutine(HttpPostHandler(Config.serverUrl + "appOrderInfo/userResetOrder.do", postData, EventModule.CancelOrder, gameObject));
     }
 
     IEnumerator HttpPostEditHeadImage(string url, string user_id, byte[] img, GameObject gameObject)

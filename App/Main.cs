@@ -1,8 +1,19 @@
-// The start: does the host's part that Unity's scene would do.
+// The start: does the host's part. Reads the server setting, builds the objects the scene would
+// hold (Startup.cs) and runs them under the text-driven player.
+using System;
+using System.Text;
+using UnityEngine;
+
 public static class Program
 {
     public static int Main(string[] args)
     {
+        Console.OutputEncoding = new UTF8Encoding(false);
+        Console.InputEncoding = new UTF8Encoding(false);
+        string url = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("XPRO_URL");
+        if (!string.IsNullOrEmpty(url)) Config.serverUrl = url.EndsWith("/") ? url : url + "/";
+        Startup.Build();
+        Player.Run(Console.In, () => Config.curUIObj);
         return 0;
     }
 }

@@ -113,6 +113,8 @@ public class UITexture : UIBasicSprite
 public class UIInput : MonoBehaviour
 {
     public List<EventDelegate> onChange = new List<EventDelegate>();
+    /// <summary>The label that shows the value, as NGUI's UIInput keeps it.</summary>
+    public UILabel label;
     string mValue = "";
 
     public string value
@@ -123,6 +125,7 @@ public class UIInput : MonoBehaviour
             if (value == null) value = "";
             if (mValue == value) return;
             mValue = value;
+            if (label != null) label.text = value;
             EventDelegate.Execute(onChange);
         }
     }

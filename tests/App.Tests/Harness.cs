@@ -27,11 +27,35 @@ public sealed class Harness : IDisposable
         using var process = Process.Start(info);
         var err = process.StandardError.ReadToEndAsync();
         var output = process.StandardOutput.ReadToEndAsync();
-        process.StandardInput.Write(string.Join("\n", commands) + "\n");
+        foreach (string command in commands)
+        {
+            process.StandardInput.WriteLine(command.Replace("{code}", command.Contains("{code}") ? NextCode() : ""));
+            process.StandardInput.Flush();
+        }
         process.StandardInput.Close();
         if (!process.WaitForExit(180000)) process.Kill();
         Err = err.Result;
         return output.Result;
+    }
+
+    int codesSeen;
+
+    /// The SMS code the server issued since the last one used, waiting for it to be sent.
+    string NextCode()
+    {
+        for (var deadline = DateTime.Now.AddSeconds(60); DateTime.Now < deadline; Thread.Sleep(50))
+        {
+            lock (Server.Store)
+            {
+                var codes = Server.Store.Sms.Where(s => s.Contains("verification code")).ToList();
+                if (codes.Count > codesSeen)
+                {
+                    codesSeen = codes.Count;
+                    return codes[^1].Split(' ')[^1];
+                }
+            }
+        }
+        throw new TimeoutException("no SMS code was sent");
     }
 
     /// Logs in the seeded user with a history from the home page.

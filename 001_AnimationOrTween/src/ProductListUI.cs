@@ -99,7 +99,7 @@ public class ProductListUI : MonoBehaviour {
 	public void OnChangeCategory() {
 		isCategotyEvent = true;
 		RemoveProductListItem ();
-		CompontFactory.httpPost.HttpSearchProductByCategoryId (address.GetComponent<UILabel> ().text, GetCategoryIdByCategoryName(transform.FindChild ("ProductList").FindChild ("PopupList").FindChild("CategoryBtn").GetComponent<UIPopupList> ().value), "1", this.gameObject);
+		CompontFactory.httpPost.HttpSearchProductByCategoryId (address.GetComponent<UILabel> ().text, (category_id = int.Parse (GetCategoryIdByCategoryName(transform.FindChild ("ProductList").FindChild ("PopupList").FindChild("CategoryBtn").GetComponent<UIPopupList> ().value))).ToString (), "1", this.gameObject);
 
 		transform.FindChild ("ListScrollView").transform.localPosition = new Vector3(0.0f, -140.6f, 0.0f);
 		transform.FindChild ("ListScrollView").GetComponent<UIPanel>().clipOffset = Vector2.zero;

@@ -129,7 +129,8 @@ namespace UnityEngine
             {
                 var siblings = t.parent == null ? Scene.Roots.Select(g => g.transform).ToList() : t.parent.children;
                 int k = siblings.Where(s => s.gameObject.name == t.gameObject.name).ToList().IndexOf(t);
-                parts.Insert(0, t.gameObject.name + (k > 0 ? "#" + k : ""));
+                string name = t.gameObject.name;
+                parts.Insert(0, name + (k > 0 || name == "" ? "#" + k : ""));
             }
             return string.Join("/", parts);
         }

@@ -291,10 +291,12 @@ namespace UnityEngine
             }
         }
 
-        internal static bool HasMethod(MonoBehaviour b, string method)
+        /// <summary>Whether the script has the method; with a parameter type, one taking that single parameter.</summary>
+        internal static bool HasMethod(MonoBehaviour b, string method, Type parameter = null)
         {
             for (Type t = b.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                if (t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Any(m => m.Name == method))
+                if (t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .Any(m => m.Name == method && (parameter == null || m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == parameter)))
                     return true;
             return false;
         }

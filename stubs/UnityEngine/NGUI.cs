@@ -150,6 +150,12 @@ public class UIPopupList : UIWidgetContainer
         }
     }
 
+    /// <summary>As NGUI does, a popup with no selection starts on its first item.</summary>
+    void Start()
+    {
+        if (string.IsNullOrEmpty(mValue) && items.Count > 0) value = items[0];
+    }
+
     public void Clear() { items.Clear(); }
     public void AddItem(string text) { items.Add(text); }
 }
@@ -180,7 +186,7 @@ public class UIButton : UIButtonColor
     public string normalSprite { get; set; } = "";
 }
 
-/// <summary>Sends functionName with the button to target; with no target, to the nearest ancestor whose script has that method.</summary>
+/// <summary>Sends functionName with the button to target; with no target, to the nearest ancestor whose script has that method taking the button.</summary>
 public class UIButtonMessage : MonoBehaviour
 {
     public GameObject target;
@@ -191,7 +197,7 @@ public class UIButtonMessage : MonoBehaviour
         if (!enabled) return;
         GameObject receiver = target;
         for (Transform t = transform; receiver == null && t != null; t = t.parent)
-            if (t.gameObject.Behaviours().Any(b => Scene.HasMethod(b, functionName))) receiver = t.gameObject;
+            if (t.gameObject.Behaviours().Any(b => Scene.HasMethod(b, functionName, typeof(GameObject)))) receiver = t.gameObject;
         if (receiver != null) receiver.SendMessage(functionName, gameObject);
     }
 }

@@ -516,8 +516,8 @@ public class Store
     bool AddressComplete(Dictionary<string, string> f)
     {
         return new[] { "user_name", "phone", "address" }.All(k => !string.IsNullOrEmpty(f.GetValueOrDefault(k)))
-            && Find(areas, "area_id", f.GetValueOrDefault("area_id")) is JsonObject area && S(area, "area_city_id") == f.GetValueOrDefault("city_id")
-            && Find(cities, "city_id", f.GetValueOrDefault("city_id")) is JsonObject city && S(city, "city_province_id") == f.GetValueOrDefault("province_id");
+            && Find(areas, "area_id", f.GetValueOrDefault("area_id")) != null && Find(cities, "city_id", f.GetValueOrDefault("city_id")) != null
+            && Find(provinces, "province_id", f.GetValueOrDefault("province_id")) != null;
     }
 
     JsonObject SaveAddress(Dictionary<string, string> f)

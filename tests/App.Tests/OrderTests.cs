@@ -1,0 +1,141 @@
+using Xunit;
+
+/// Jobs 14-18: order form, pay, my orders, order detail, pay-success, addresses.
+public class OrderTests
+{
+    const string Rows = "MyOrderPanel/ScrollView/Grid/";
+    const string Addresses = "AddressManager/ScrollView/Grid/";
+
+    static string[] Login(string account) =>
+        new[] { "click Banner/LoginBtn", "type LoginUI/Account " + account, "type LoginUI/Password 123456", "click LoginUI/LoginBtn" };
+
+    static readonly string[] RegisterNewUser =
+    {
+        "click Banner/LoginBtn", "click LoginUI/RegisterBtn", "type RegisterUI/Account 13811112222", "click RegisterUI/VerificationBtn",
+        "type RegisterUI/VerificationCode {code}", "type RegisterUI/Password abc123", "click RegisterUI/RegisterBtn",
+    };
+
+    /// The order form of a shop of the first school (row 0: 阳光托管中心, row 1: 小博士午托).
+    static string[] OrderForm(int row) => new[]
+    {
+        "type HomePage/SearchInput 西安交通大学", "click HomePage/QueryList/Grid/QueryItem(Clone)",
+        "click ProductListPanel/ListScrollView/Grid/ProductItem(Clone)" + (row > 0 ? "#" + row : ""),
+        "click ProductDetailPanel/ProductDetail(Clone)/DetailBuyBtn",
+    };
+
+    static string[] Steps(params IEnumerable<string>[] parts) => parts.SelectMany(p => p).ToArray();
+
+    [Fact]
+    public void OrderFormFollowsCategoryAndTimeChangesThePhoneAndSubmits()
+    {
+        using var h = new Harness();
+        string output = h.Run(Steps(Login("13800000000"), OrderForm(0), new[]
+        {
+            "select SubmitOrderPanel/CategoryBg/CategoryList/CategoryBtn 临时托", "click SubmitOrderPanel/AddBtn", "click SubmitOrderPanel/AddBtn",
+            "click SubmitOrderPanel/JianBtn", "show", "type SubmitOrderPanel/TimeBg/PriceValue", "click SubmitOrderPanel/SubmitOrderBtn",
+            "click SubmitOrderPanel/BindingOrderBtn", "type ChangeTelephoneBinding/Account 13855556666",
+            "click ChangeTelephoneBinding/BindingVerificationBtn", "type ChangeTelephoneBinding/VerificationCode {code}",
+            "click ChangeTelephoneBinding/BindingSubmitBtn", "type SubmitOrderPanel/TimeBg/PriceValue 2", "show",
+            "click SubmitOrderPanel/SubmitOrderBtn", "show",
+        }));
+        Assert.Contains("SubmitOrderPanel/TotalBg/TotalValue: \"30元\"", output);
+        Assert.Contains("SubmitOrderPanel/TimeBg/PriceValue/Unit: \"天\"", output);
+        Assert.Contains("TOAST: " + Location.SubmitOrderTimeNull, output);
+        Assert.Contains("SubmitOrderPanel/BindingTelephone/#0: \"13855556666\"", output);
+        Assert.Contains("TOAST: " + Location.SubmitOrderSuccess, output);
+        Assert.Contains("PayOrderPanel/OrderAdd2/Value: \"25元\"", output);
+    }
+
+    [Fact]
+    public void OwnShopCannotBeBought()
+    {
+        using var h = new Harness();
+        Assert.Contains("TOAST: " + Location.MySelfSumbitOrder, h.Run(Steps(Login("13900000001"), OrderForm(0))));
+    }
+
+    [Fact]
+    public void RedPacketCoveredOrderCompletesAndACashOrderStaysUnpaid()
+    {
+        using var h = new Harness();
+        string output = h.Run(Steps(RegisterNewUser, OrderForm(0), new[]
+        {
+            "select SubmitOrderPanel/CategoryBg/CategoryList/CategoryBtn 临时托", "click SubmitOrderPanel/SubmitOrderBtn", "show",
+            "click PayOrderPanel/PayBtn", "show", "click Banner/BackBtn", "click ProductDetailPanel/ProductDetail(Clone)/DetailBuyBtn",
+            "click SubmitOrderPanel/SubmitOrderBtn", "click PayOrderPanel/PayBtn",
+            "click Buttom/Button1", "click MyselfPanel/MyOrderBtn", "show " + Rows.TrimEnd('/'),
+        }));
+        Assert.Contains("PayOrderPanel/OrderAdd2/Value: \"0元\"", output);
+        Assert.Contains("TOAST: " + Location.PaySuccessSms, output);
+        Assert.Contains("PaySuccessPanel/PaySuccess/ZhifubaoPriceBg/ZhifubaoValue: \"15元\"", output);
+        Assert.Contains("PaySuccessPanel/ScrollView/Grid/InterestedProductListItem(Clone)#2/ProductName", output);
+        Assert.Contains("PAY: payAlipay 阳光托管中心 阳光托管中心 800 unpaid", output);
+        Assert.Contains(Rows + "OrderItem(Clone)/OrderStatus: \"未消费\"", output);
+        Assert.Contains(Rows + "OrderItem(Clone)#1/OrderStatus: \"未付款\"", output);
+        Assert.Contains(h.Server.Store.Sms, s => s.StartsWith("SMS to 13811112222: order "));
+    }
+
+    [Fact]
+    public void PaySuccessLeadsToTheOrderDetailMyOrdersAndARecommendedShop()
+    {
+        using var h = new Harness();
+        string output = h.Run(Steps(RegisterNewUser, OrderForm(0), new[]
+        {
+            "select SubmitOrderPanel/CategoryBg/CategoryList/CategoryBtn 临时托", "click SubmitOrderPanel/SubmitOrderBtn",
+            "click PayOrderPanel/PayBtn", "click PaySuccessPanel/SuccessPayDetailBtn", "show", "click Banner/BackBtn",
+            "click PaySuccessPanel/BackMyOrderBtn", "show", "click Banner/BackBtn",
+            "click PaySuccessPanel/ScrollView/Grid/InterestedProductListItem(Clone)", "show",
+        }));
+        Assert.Contains("PayDetailPanel/VerificationCode/OrderStatus/#0: \"未消费\"", output);
+        Assert.Contains(Rows + "OrderItem(Clone)/OrderStatus: \"未消费\"", output);
+        Assert.Contains("ProductDetailPanel/ProductDetail(Clone)/ProductDetail/BannerTitle/#0: \"启明星托管\"", output);
+    }
+
+    [Fact]
+    public void MyOrdersTabsPayCancelAndDetailActions()
+    {
+        using var h = new Harness();
+        string output = h.Run(Steps(Login("13800000000"), new[]
+        {
+            "click Buttom/Button1", "click MyselfPanel/MyOrderBtn", "click MyOrderPanel/Tabs/WeiPingJiaBtn", "show",
+            "click MyOrderPanel/Tabs/WeiFuKuanBtn", "click " + Rows + "OrderItem(Clone)/MyOrderPayBtn", "click PayOrderPanel/PayBtn",
+            "click Banner/BackBtn", "click " + Rows + "OrderItem(Clone)/DelBtn", "click MyOrderPanel/DelDialog/DelOkBtn",
+            "click MyOrderPanel/Tabs/WeiXiaoFeiBtn", "click " + Rows + "OrderItem(Clone)", "click PayDetailPanel/ProductInfo/Bg/CallBtn",
+            "click PayDetailPanel/VerificationCode/RefundBtn", "click PayDetailPanel/Product", "show", "click Banner/BackBtn",
+            "click Banner/BackBtn", "click MyOrderPanel/Tabs/MyOrderTotalBtn", "show",
+        }));
+        Assert.Contains(Rows + "OrderItem(Clone)#1/ProductName: \"快乐小屋\"", output);
+        Assert.Contains("PAY: payAlipay 阳光托管中心 阳光托管中心 800 unpaid", output);
+        Assert.Contains("CALL: 13900000002", output);
+        Assert.Contains("TOAST: " + Location.RefundAuditSuccess, output);
+        Assert.Contains("ProductDetailPanel/ProductDetail(Clone)/ProductDetail/BannerTitle/#0: \"小博士午托\"", output);
+        string last = output.Substring(output.LastIndexOf(Rows + "OrderItem(Clone)/"));
+        Assert.DoesNotContain("\"101\"", last);
+        Assert.Contains(Rows + "OrderItem(Clone)/OrderStatus: \"退款审核\"", last);
+    }
+
+    [Fact]
+    public void AddressesAreAddedEditedDefaultedAndDeleted()
+    {
+        using var h = new Harness();
+        string output = h.Run(Steps(Login("13800000000"), OrderForm(1), new[]
+        {
+            "click SubmitOrderPanel/AddressBtn", "click AddressManager/NewAddressBtn", "click AddNewAddress/SubmitOrderBtn",
+            "type AddNewAddress/Addressee/Input 李四", "type AddNewAddress/Telephone/Input 13766667777", "type AddNewAddress/Address/Input 长安路1号",
+            "select AddNewAddress/Address/ProvinceList/Popup 北京市", "select AddNewAddress/Address/CityList/Popup 北京市",
+            "select AddNewAddress/Address/AreaList/Popup 海淀区", "click AddNewAddress/SubmitOrderBtn",
+            "click " + Addresses + "AddressItem(Clone)#2/Bg2/EditBtn", "show", "type EditAddress/Address/Input 长安路2号",
+            "click EditAddress/SubmitOrderBtn", "click " + Addresses + "AddressItem(Clone)#2/Bg2/DefaultAddress",
+            "click " + Addresses + "AddressItem(Clone)/Bg2/DelBtn", "click AddressManager/DeletePanel/DelAddressBtn", "show",
+            "click Banner/BackBtn", "click SubmitOrderPanel/AddNewAddressBtn", "type AddNewAddress/Addressee/Input 王五",
+            "type AddNewAddress/Telephone/Input 13755554444", "type AddNewAddress/Address/Input 友谊路3号",
+            "click AddNewAddress/SubmitOrderBtn", "show", "click SubmitOrderPanel/AddressBtn", "show",
+        }));
+        Assert.Contains("TOAST: " + Location.AddressUsernameNull, output);
+        Assert.Contains("EditAddress/Address/CityList/Popup: popup=\"北京市\" [北京市]", output);
+        Assert.Contains("TOAST: " + Location.DelAddressSuccess, output);
+        Assert.Contains(Addresses + "AddressItem(Clone)#1/Bg2/DefaultAddress: toggle=True", output);
+        Assert.Contains(Addresses + "AddressItem(Clone)#1/Bg1/Address: \"长安路2号\"", output);
+        Assert.Contains("SubmitOrderPanel/OrderNameBg/#0: \"小博士午托\"", output);
+        Assert.Contains(Addresses + "AddressItem(Clone)#2/Bg1/Name: \"王五\"", output);
+    }
+}

@@ -2294,6 +2294,7 @@ public class HttpPost : MonoBehaviour
                             {
                                 Evaluation evaluation = new Evaluation();
                                 evaluation.description = comments[n]["content"].ToString();
+                                evaluation.content = comments[n]["content"].ToString();
                                 evaluation.user_name = comments[n]["user_name"].ToString();
                                 JsonData images = comments[n]["commentImgs"];
                                 List<string> imageList = new List<string>();

@@ -83,6 +83,8 @@ public class MyOnePayOrderUI : MonoBehaviour
                     payModel.user_id = Config.curUserInfo.user_id;
                     payModel.shops_title = onePayOrderListModel.comm_title;
                     payModel.re_id = onePayOrderListModel.order_re_id;
+                    payModel.actual_pay = onePayOrderListModel.actual_pay;
+                    payModel.integral = onePayOrderListModel.integral;
                     // Pay type "2" marks a one-off purchase; MyOrderUI sends "1" for its orders.
                     payModel.pay_type = "2";
 

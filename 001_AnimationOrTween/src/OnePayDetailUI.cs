@@ -57,9 +57,9 @@ public class OnePayDetailUI : MonoBehaviour
 
     void OnEnable()
     {
-        // Rebuilds the content only when coming from the flash-sale list or the virtual order
-        // detail, not on every enable; OnePayDetail is then set as the current mode.
-        if (Config.curUIMode == UIMode.OnePay || Config.curUIMode == UIMode.OnePayOrderDetailXuni)
+        // Rebuilds the content only when coming from the flash-sale list or an order detail
+        // (virtual or physical), not on every enable; OnePayDetail is then set as the current mode.
+        if (Config.curUIMode == UIMode.OnePay || Config.curUIMode == UIMode.OnePayOrderDetailXuni || Config.curUIMode == UIMode.OnePayOrderDetailShiti)
         {
             Refresh();
         }

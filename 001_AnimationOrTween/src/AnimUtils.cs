@@ -13,6 +13,8 @@ public class AnimUtils : MonoBehaviour {
 	}
 	//从右往左拖动
 	public static void RightToLeftDragAnim(GameObject fromObj,GameObject toObj){
+		AnimUtils animUtils = fromObj.AddComponent<AnimUtils> ();
+		animUtils.StartCoroutine (animUtils.RightToLeftDrag (fromObj, toObj));
 	}
 	/// <summary>
 	/// fromObj starts 840 units to the right and slides to zero while toObj slides to x -840. Both

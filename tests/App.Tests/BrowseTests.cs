@@ -61,7 +61,7 @@ public class BrowseTests
             "show ProductDetailPanel/ImagePanel",
         }).ToArray());
         Assert.Contains(Page + "ProductDetail/BannerTitle/#0: \"阳光托管中心\"", output);
-        Assert.Contains(Page + "ProductDetail/ItemDetail1/PopupList/CategoryBtn: popup=\"\" [全托|午托|临时托]", output);
+        Assert.Contains(Page + "ProductDetail/ItemDetail1/PopupList/CategoryBtn: popup=\"全托\" [全托|午托|临时托]", output);
         Assert.Contains(Page + "DetailScrollView/Table/ItemDetail3/Feature/FeatureItem(Clone)#1/Label: \"优选\"", output);
         Assert.Contains(reviews + "EvaluationItem(Clone)/UserContent: \"环境干净，作业辅导认真。\"", output);
         Assert.Contains(Page + "DetailScrollView/Table/Quest1/Tween/Introduction/ImageIntro(Clone)#1: texture=", output);

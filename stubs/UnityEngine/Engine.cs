@@ -141,7 +141,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return activeSelfValue; } }
 
-        public bool activeInHierarchy
+        internal bool activeInHierarchy
         {
             get
             {
@@ -196,7 +196,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the named method on every script of this object, as Unity's SendMessage does.</summary>
-        public void SendMessage(string methodName, object value = null)
+        internal void SendMessage(string methodName, object value = null)
         {
             foreach (var b in Behaviours()) Scene.Call(b, methodName, value);
         }
@@ -212,8 +212,8 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return parentValue == null ? localPosition : parentValue.position + localPosition; }
-            set { localPosition = parentValue == null ? value : value - parentValue.position; }
+            get { return parentValue == null ? localPosition : Vector3.Add(parentValue.position, localPosition, 1); }
+            set { localPosition = parentValue == null ? value : Vector3.Add(value, parentValue.position, -1); }
         }
 
         public Transform parent
@@ -250,7 +250,7 @@ namespace UnityEngine
     }
 
     /// <summary>The scene and its frame loop: what Unity's player does between the scripts' calls.</summary>
-    public static class Scene
+    internal static class Scene
     {
         internal class Invocation { public MonoBehaviour owner; public string method; public float due; }
 
@@ -263,7 +263,7 @@ namespace UnityEngine
         internal static bool escapePressed;
         internal static string guiPressed;
 
-        public static IEnumerable<GameObject> Roots
+        internal static IEnumerable<GameObject> Roots
         {
             get { return objects.Where(o => o.transform.parent == null && !o.destroyed).ToList(); }
         }
@@ -412,7 +412,7 @@ namespace UnityEngine
         }
 
         /// <summary>One frame: Start, Update, coroutines, invokes, LateUpdate, OnGUI, then the deferred destroys.</summary>
-        public static void Frame()
+        internal static void Frame()
         {
             foreach (var b in behaviours.ToList())
             {
@@ -445,14 +445,14 @@ namespace UnityEngine
         }
 
         /// <summary>Waits for the requests in flight, as the player does before each frame.</summary>
-        public static void WaitForRequests()
+        internal static void WaitForRequests()
         {
             foreach (var r in requests.ToList()) r.Wait();
             requests.Clear();
         }
 
         /// <summary>Sends a message to every script, as Unity does for application events.</summary>
-        public static void Broadcast(string method, object arg = null)
+        internal static void Broadcast(string method, object arg = null)
         {
             foreach (var b in behaviours.ToList()) if (!b.destroyed) Call(b, method, arg);
         }

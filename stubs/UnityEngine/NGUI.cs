@@ -54,13 +54,12 @@ public class EventDelegate
 
 public class UITweener : MonoBehaviour
 {
-    public float duration;
-    internal float elapsed;
+    internal float duration, elapsed;
 }
 
 public class TweenPosition : UITweener
 {
-    public Vector3 from, to;
+    internal Vector3 from, to;
 
     public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
     {
@@ -136,7 +135,7 @@ public class UIWidgetContainer : MonoBehaviour { }
 public class UIPopupList : UIWidgetContainer
 {
     public List<EventDelegate> onChange = new List<EventDelegate>();
-    public List<string> items = new List<string>();
+    internal readonly List<string> items = new List<string>();
     string mValue;
 
     public string value

@@ -59,7 +59,7 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
+            this.url = url ?? throw new ArgumentNullException(nameof(url));
             if (url.StartsWith("file://"))
             {
                 string path = url.Substring("file://".Length);

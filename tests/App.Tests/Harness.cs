@@ -58,6 +58,13 @@ public sealed class Harness : IDisposable
         throw new TimeoutException("no SMS code was sent");
     }
 
+    /// A photo file in the persistent data folder, as the native camera leaves it.
+    public void Photo(string name)
+    {
+        File.WriteAllBytes(Path.Combine(DataPath, name), Convert.FromBase64String(
+            "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8/5+hHgAHggJ/PchI7wAAAABJRU5ErkJggg=="));
+    }
+
     /// Logs in the seeded user with a history from the home page.
     public static readonly string[] LoginSeeded =
     {

@@ -42,8 +42,8 @@ public class OnePayTests
             "click " + Offers + "SubItem(Clone)/Block2/BuyBtn", "click " + Page + "BuyBtn", "click SubmitOnePayOrderPanel/SubmitOrderBtn",
             "click PayOrderPanel/PayBtn"));
         Assert.Contains("SubmitOnePayOrderPanel/AddressInformation/AddresseeTitle/#0: \"张同学\"", output);
-        Assert.Contains(Rows + "OnePayOrderItem(Clone)#5/ProductName: \"奶茶兑换券\"", output);
-        Assert.Contains(Rows + "OnePayOrderItem(Clone)#5/OrderStatus: \"未消费\"", output);
+        Assert.Contains(Rows + "OnePayOrderItem(Clone)#6/ProductName: \"奶茶兑换券\"", output);
+        Assert.Contains(Rows + "OnePayOrderItem(Clone)#6/OrderStatus: \"未消费\"", output);
         Assert.Contains("PAY: payAlipay 蓝牙耳机 蓝牙耳机 29 unpaid", output);
     }
 

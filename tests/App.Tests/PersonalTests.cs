@@ -10,8 +10,7 @@ public class PersonalTests
     public void HeadPhotoFromTheCameraIsUploadedAndShown()
     {
         using var h = new Harness();
-        File.WriteAllBytes(Path.Combine(h.DataPath, "head.png"), Convert.FromBase64String(
-            "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8/5+hHgAHggJ/PchI7wAAAABJRU5ErkJggg=="));
+        h.Photo("head.png");
         string output = h.Run(Steps("click MyselfPanel/HeadBtn", "send MyselfPanel AlbumHeadCallback head.png",
             "click MyselfPanel/SettingBtn", "click Banner/BackBtn", "show"));
         Assert.Contains("CAMERA: TakeHeadPhoto", output);

@@ -9,8 +9,7 @@ public class ReviewMessageTests
     static Harness WithPhoto()
     {
         var h = new Harness();
-        File.WriteAllBytes(Path.Combine(h.DataPath, "photo1.png"), Convert.FromBase64String(
-            "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8/5+hHgAHggJ/PchI7wAAAABJRU5ErkJggg=="));
+        h.Photo("photo1.png");
         return h;
     }
 

@@ -26,9 +26,10 @@ public class ShellTests
     public void TabsBackAndTheBackKeyNavigate()
     {
         using var h = new Harness();
-        string output = h.Run("click Buttom/Button1", "show", "click Banner/BackBtn", "show", "click Buttom/Button2", "key escape", "show Banner");
+        string output = h.Run("click Buttom/Button1", "show", "click Banner/BackBtn", "show", "click Buttom/Button1", "key escape", "show",
+            "click Buttom/Button2", "key escape", "show Banner");
         Assert.Contains("LoginUI/AutoLoginBtn: toggle=False", output);
-        Assert.Contains("HomePage/SearchInput", output);
+        Assert.Equal(2, output.Split("HomePage/SearchInput").Length - 1);
         Assert.Contains("CALL: 4008001234", output);
         Assert.DoesNotContain("Banner/Title", output.Substring(output.IndexOf("CALL:")));
         Assert.DoesNotContain("exception", h.Err);

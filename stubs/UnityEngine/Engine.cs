@@ -323,22 +323,20 @@ namespace UnityEngine
                 foreach (var d in Subtree(c.go)) yield return d;
         }
 
-        internal static void ActivationChanged(GameObject root, bool active)
+        /// <summary>Awake/OnEnable or OnDisable for the object and its children that are active themselves.</summary>
+        internal static void ActivationChanged(GameObject go, bool active)
         {
-            foreach (var go in Subtree(root).ToList())
+            foreach (var b in go.Behaviours())
             {
-                if (go != root && !go.activeSelfValue) continue;
-                if (go != root && go.activeInHierarchy != active) continue;
-                foreach (var b in go.Behaviours())
+                if (active) Wake(b);
+                else
                 {
-                    if (active) Wake(b);
-                    else
-                    {
-                        coroutines.RemoveAll(c => c.owner == b);
-                        if (b.enabled && b.awoken) Call(b, "OnDisable");
-                    }
+                    coroutines.RemoveAll(c => c.owner == b);
+                    if (b.enabled && b.awoken) Call(b, "OnDisable");
                 }
             }
+            foreach (var child in go.transform.children.ToList())
+                if (child.go.activeSelfValue && !child.go.destroyed) ActivationChanged(child.go, active);
         }
 
         internal static void DestroyNow(Object obj)

@@ -37,11 +37,14 @@ public class OnePayTests
     {
         using var h = new Harness();
         string output = h.Run(Seeded("click HomePage/YiyuanBtn", "click " + Offers + "SubItem(Clone)/Block1/BuyBtn",
-            "click " + Page + "BuyBtn", "show", "click SubmitOnePayOrderPanel/SubmitOrderBtn", "click PayOrderPanel/PayBtn", "show",
+            "click " + Page + "BuyBtn", "show", "click SubmitOnePayOrderPanel/AddressBtn",
+            "click AddressManager/ScrollView/Grid/AddressItem(Clone)#1/Bg2/DefaultAddress", "click Banner/BackBtn", "show",
+            "click SubmitOnePayOrderPanel/SubmitOrderBtn", "click PayOrderPanel/PayBtn", "show",
             "click Banner/BackBtn", "click Banner/BackBtn", "click " + Categories + "CategoryItem(Clone)#1",
             "click " + Offers + "SubItem(Clone)/Block2/BuyBtn", "click " + Page + "BuyBtn", "click SubmitOnePayOrderPanel/SubmitOrderBtn",
             "click PayOrderPanel/PayBtn"));
         Assert.Contains("SubmitOnePayOrderPanel/AddressInformation/AddresseeTitle/#0: \"张同学\"", output);
+        Assert.Contains("SubmitOnePayOrderPanel/AddressInformation/AddresseeTitle/#0: \"张妈妈\"", output);
         Assert.Contains(Rows + "OnePayOrderItem(Clone)#6/ProductName: \"奶茶兑换券\"", output);
         Assert.Contains(Rows + "OnePayOrderItem(Clone)#6/OrderStatus: \"未消费\"", output);
         Assert.Contains("PAY: payAlipay 蓝牙耳机 蓝牙耳机 29 unpaid", output);

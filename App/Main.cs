@@ -1,6 +1,7 @@
 // The start: does the host's part. Reads the server setting, builds the objects the scene would
 // hold (Startup.cs) and runs them under the text-driven player.
 using System;
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 
@@ -8,6 +9,7 @@ public static class Program
 {
     public static int Main(string[] args)
     {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Console.OutputEncoding = new UTF8Encoding(false);
         Console.InputEncoding = new UTF8Encoding(false);
         string url = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("XPRO_URL");

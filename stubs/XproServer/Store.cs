@@ -105,8 +105,8 @@ public class Store
     /// <summary>Metres between two points, as Config.CalcDistance computes them.</summary>
     public static string Distance(string lat1, string lng1, string lat2, string lng2)
     {
-        double r1 = double.Parse(lat1) / 180 * Math.PI, r2 = double.Parse(lng1) / 180 * Math.PI;
-        double r3 = double.Parse(lat2) / 180 * Math.PI, r4 = double.Parse(lng2) / 180 * Math.PI;
+        double R(string degrees) => double.Parse(degrees, System.Globalization.CultureInfo.InvariantCulture) / 180 * Math.PI;
+        double r1 = R(lat1), r2 = R(lng1), r3 = R(lat2), r4 = R(lng2);
         double cos = Math.Sin(r1) * Math.Sin(r3) + Math.Cos(r1) * Math.Cos(r3) * Math.Cos(r4 - r2);
         return ((int)Math.Round(Math.Acos(Math.Max(-1, Math.Min(1, cos))) * 6371000)).ToString();
     }

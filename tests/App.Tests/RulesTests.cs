@@ -4,6 +4,9 @@ using Xunit;
 /// Rules the jobs rest on that need no server.
 public class RulesTests
 {
+    /// The program runs the scripts in the invariant culture (App/Main.cs).
+    public RulesTests() { System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture; }
+
     [Fact]
     public void HexValueReadsLettersAndGivesZeroOnABadCharacterOrEmptyInput()
     {

@@ -132,7 +132,6 @@ public static class Startup
         buttom.tag = "Buttom";
         banner.tag = "Banner";
         camera.AddComponent<Camera>();
-        Label(At(loading, "Label"), "加载中...");
         Script<HttpPost>(camera, "dailogUI", loading);
         Script<EnterLoginEvent>(isLogin, "loginUI", login);
 
@@ -157,7 +156,6 @@ public static class Startup
         Sprite(At(buttom, "Button/Icon"), "btn_home_sel");
         Sprite(At(buttom, "Button1/Icon"), "btn_user_nor");
         Sprite(At(buttom, "Button2/Icon"), "btn_phone_nor");
-        At(buttom, "Button").GetComponent<UIButton>().normalSprite = "btn_home_sel";
         Script<ButtonManager>(buttom);
 
         var bannerUI = Script<BannerUI>(banner, "loginBtn", At(banner, "LoginBtn"), "backBtn", Hidden(At(banner, "BackBtn")),
@@ -203,11 +201,11 @@ public static class Startup
 
         var page = Template("ProductDetail");
         At(page, "DetailScrollView").GetComponent<UIScrollView>();
-        Label(At(page, "ProductDetail/ItemDetail1/Price"), "");
+        At(page, "ProductDetail/ItemDetail1/Price").GetComponent<UILabel>();
         At(page, "ProductDetail/ItemDetail1/Price/Unit").GetComponent<UILabel>();
         var categoryPopup = At(page, "ProductDetail/ItemDetail1/PopupList/CategoryBtn").GetComponent<UIPopupList>();
         At(page, "DetailScrollView/Table/ItemDetail3/GetTelephone/Tween/GetTelephoneBg/GetTelePhoneBtn/Icon");
-        Label(At(page, "DetailScrollView/Table/ItemDetail3/GetTelephone/Tween/GetTelephoneBg/GetTelePhoneBtn/Label"), Location.GetTelephone);
+        At(page, "DetailScrollView/Table/ItemDetail3/GetTelephone/Tween/GetTelephoneBg/GetTelePhoneBtn/Label").GetComponent<UILabel>();
         Input(At(page, "DetailScrollView/Table/ItemDetail3/GetTelephone/Tween/GetTelephoneBg/GetTelephoneInput"));
         var processTexture = Template("ProcessTexture");
         processTexture.GetComponent<UITexture>();
@@ -313,7 +311,6 @@ public static class Startup
         // Red packets and points.
         Script<HongBaoUI>(hongBao, "bannerUI", banner, "qiang1", At(hongBao, "Qiang1"), "qiang2", Hidden(At(hongBao, "Qiang2")),
             "time", At(hongBao, "Time"), "price", Hidden(At(hongBao, "Price")), "HongBaoBtn", At(hongBao, "HongBaoBtn"));
-        Label(At(hongBao, "HongBaoBtn/Label"), "抢红包");
         Script<MyHongBaoUI>(myHongBao, "itemChild", Template("HongBaoItem"), "uiGrid", At(myHongBao, "ScrollView/Grid"));
         var ruleItem = Template("RuleItem");
         At(ruleItem, "Background");

@@ -121,7 +121,7 @@ public class Store
             case "appUserInfo/getUserInfo.do": return Login(f);
             case "appUserInfo/findpassword.do": return ResetPassword(f);
             case "appUserInfo/getTokenLogin.do":
-                return User(f) is JsonObject tokenUser ? Success(new JsonObject { ["token"] = "true" }) : Result("error");
+                return User(f) != null ? Success(new JsonObject { ["token"] = "true" }) : Result("error");
             case "appUserInfo/editUsernameByUid.do": return EditUser(f, u => u["user_name"] = F("user_name"));
             case "appUserInfo/editUserPhoneByUid.do": return EditPhone(f);
             case "appUserInfo/editUserPasswordByUid.do": return EditPassword(f);

@@ -97,6 +97,23 @@ public class Store
     JsonObject Category(string id) { return Find(categories, "category_id", id); }
     JsonObject HappyCategory(string id) { return Find(happyCategories, "category_id", id); }
 
+    /// <summary>The user's order with that trade number.</summary>
+    JsonObject ByTrade(List<JsonObject> list, string tradeNum, string userId)
+    {
+        return list.FirstOrDefault(o => S(o, "trade_num") == tradeNum && S(o, "user_id") == userId);
+    }
+
+    /// <summary>A new unused red packet of the user, valid for 30 days.</summary>
+    void AddRedPacket(string userId, string kind, string amount)
+    {
+        DateTime now = Now();
+        redPackets.Add(new JsonObject
+        {
+            ["red_id"] = Id(), ["user_id"] = userId, ["kind"] = kind, ["denomination"] = amount,
+            ["start_time"] = now.ToString("yyyy-MM-dd"), ["end_time"] = now.AddDays(30).ToString("yyyy-MM-dd"), ["red_IsUse"] = "1",
+        });
+    }
+
     bool CodeMatches(string phone, string code)
     {
         return phone != null && code != null && codes.TryGetValue(phone, out string issued) && issued == code;
@@ -254,12 +271,7 @@ public class Store
             ["user_name"] = name, ["user_imgurl"] = "", ["uid"] = "", ["integral"] = S(settings, "new_user_points"), ["read_time"] = "",
         };
         users.Add(u);
-        DateTime now = Now();
-        redPackets.Add(new JsonObject
-        {
-            ["red_id"] = Id(), ["user_id"] = S(u, "user_id"), ["kind"] = "1", ["denomination"] = S(settings, "new_user_red_packet"),
-            ["start_time"] = now.ToString("yyyy-MM-dd"), ["end_time"] = now.AddDays(30).ToString("yyyy-MM-dd"), ["red_IsUse"] = "1",
-        });
+        AddRedPacket(S(u, "user_id"), "1", S(settings, "new_user_red_packet"));
         return u;
     }
 
@@ -603,7 +615,7 @@ public class Store
 
     JsonObject PayOrder(Dictionary<string, string> f)
     {
-        var o = orders.FirstOrDefault(x => S(x, "trade_num") == f.GetValueOrDefault("trade_num") && S(x, "user_id") == f.GetValueOrDefault("user_id"));
+        var o = ByTrade(orders, f.GetValueOrDefault("trade_num"), f.GetValueOrDefault("user_id"));
         if (o == null || S(o, "status") != "1") return Result("error");
         DateTime now = Now();
         var shop = Find(shops, "shops_id", S(o, "shops_id"));
@@ -661,7 +673,7 @@ public class Store
 
     JsonObject Refund(List<JsonObject> list, Dictionary<string, string> f)
     {
-        var o = list.FirstOrDefault(x => S(x, "trade_num") == f.GetValueOrDefault("trade_num") && S(x, "user_id") == f.GetValueOrDefault("user_id"));
+        var o = ByTrade(list, f.GetValueOrDefault("trade_num"), f.GetValueOrDefault("user_id"));
         if (o == null || S(o, "status") != "2") return Result("error");
         o["status"] = "4";
         return Result("success");
@@ -669,7 +681,7 @@ public class Store
 
     JsonObject CancelOrder(Dictionary<string, string> f)
     {
-        var o = orders.FirstOrDefault(x => S(x, "trade_num") == f.GetValueOrDefault("trade_num") && S(x, "user_id") == f.GetValueOrDefault("user_id"));
+        var o = ByTrade(orders, f.GetValueOrDefault("trade_num"), f.GetValueOrDefault("user_id"));
         if (o == null || S(o, "status") != "1") return Result("error");
         orders.Remove(o);
         return Result("success");
@@ -705,8 +717,8 @@ public class Store
     JsonObject SaveComment(Dictionary<string, string> f, Dictionary<string, byte[]> files)
     {
         string trade = f.GetValueOrDefault("trade_num"), userId = f.GetValueOrDefault("user_id");
-        var order = orders.FirstOrDefault(o => S(o, "trade_num") == trade && S(o, "user_id") == userId);
-        var happy = happyOrders.FirstOrDefault(o => S(o, "trade_num") == trade && S(o, "user_id") == userId);
+        var order = ByTrade(orders, trade, userId);
+        var happy = ByTrade(happyOrders, trade, userId);
         var target = order ?? happy;
         if (target == null || S(target, "status") != "3" || string.IsNullOrWhiteSpace(f.GetValueOrDefault("content"))) return Result("error");
         var marks = new[] { "service_mark", "food_mark", "coach_mark" }.Select(k => I(f.GetValueOrDefault(k))).Where(m => m > 0).ToList();
@@ -726,12 +738,17 @@ public class Store
 
     long Period(DateTime t) { return (long)(t - DateTime.UnixEpoch).TotalSeconds / I(S(settings, "red_period_seconds")); }
 
-    JsonObject RedStartTime()
+    /// <summary>Seconds until grabbing opens; 0 while it is open (the first red_open_seconds of each period).</summary>
+    long SecondsToOpen(DateTime now)
     {
-        DateTime now = Now();
         long period = I(S(settings, "red_period_seconds")), open = I(S(settings, "red_open_seconds"));
         long into = (long)(now - DateTime.UnixEpoch).TotalSeconds % period;
-        long left = into < open ? 0 : period - into;
+        return into < open ? 0 : period - into;
+    }
+
+    JsonObject RedStartTime()
+    {
+        long left = SecondsToOpen(Now());
         return Success(new JsonObject { ["hour"] = (left / 3600).ToString(), ["minute"] = (left / 60 % 60).ToString(), ["seconds"] = (left % 60).ToString() });
     }
 
@@ -740,19 +757,13 @@ public class Store
         var user = User(f);
         if (user == null) return Result("error");
         DateTime now = Now();
-        var start = RedStartTime()["account_info"];
-        bool open = S(start.AsObject(), "hour") == "0" && S(start.AsObject(), "minute") == "0" && S(start.AsObject(), "seconds") == "0";
         long period = Period(now);
         int taken = grabs.Count(g => g.Value == period);
-        if (!open || grabs.GetValueOrDefault(S(user, "user_id"), -1) == period || taken >= I(S(settings, "red_count_per_period")))
+        if (SecondsToOpen(now) > 0 || grabs.GetValueOrDefault(S(user, "user_id"), -1) == period || taken >= I(S(settings, "red_count_per_period")))
             return Result("rednull");
         grabs[S(user, "user_id")] = period;
         string amount = random.Next(I(S(settings, "red_min")), I(S(settings, "red_max")) + 1).ToString();
-        redPackets.Add(new JsonObject
-        {
-            ["red_id"] = Id(), ["user_id"] = S(user, "user_id"), ["kind"] = "2", ["denomination"] = amount,
-            ["start_time"] = now.ToString("yyyy-MM-dd"), ["end_time"] = now.AddDays(30).ToString("yyyy-MM-dd"), ["red_IsUse"] = "1",
-        });
+        AddRedPacket(S(user, "user_id"), "2", amount);
         return new JsonObject { ["result"] = "success", ["denomination"] = amount };
     }
 
@@ -830,7 +841,7 @@ public class Store
 
     JsonObject PayHappyOrder(Dictionary<string, string> f)
     {
-        var o = happyOrders.FirstOrDefault(x => S(x, "trade_num") == f.GetValueOrDefault("trade_num") && S(x, "user_id") == f.GetValueOrDefault("user_id"));
+        var o = ByTrade(happyOrders, f.GetValueOrDefault("trade_num"), f.GetValueOrDefault("user_id"));
         var user = User(f);
         if (o == null || user == null || S(o, "status") != "1" || I(S(user, "integral")) < I(S(o, "integral"))) return Result("error");
         user["integral"] = (I(S(user, "integral")) - I(S(o, "integral"))).ToString();

@@ -9,12 +9,7 @@ public class AccountTests
     public void RegisterWithTheIssuedCodeLogsInOnTheHomePage()
     {
         using var h = new Harness();
-        string output = h.Run(OpenRegister.Concat(new[]
-        {
-            "type RegisterUI/Account 13811112222", "click RegisterUI/VerificationBtn",
-            "type RegisterUI/VerificationCode {code}", "type RegisterUI/Password abc123", "click RegisterUI/RegisterBtn",
-            "show", "click Buttom/Button1", "show",
-        }).ToArray());
+        string output = h.Run(Harness.RegisterNewUser.Concat(new[] { "show", "click Buttom/Button1", "show" }).ToArray());
         Assert.Contains("HomePage/SearchInput", output);
         Assert.Contains("MyselfPanel/HeadBtn/Head: texture=", output);
         Assert.DoesNotContain("exception", h.Err);

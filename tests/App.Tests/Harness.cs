@@ -65,10 +65,18 @@ public sealed class Harness : IDisposable
             "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8/5+hHgAHggJ/PchI7wAAAABJRU5ErkJggg=="));
     }
 
+    /// Logs in from the home page's header.
+    public static string[] Login(string account) =>
+        new[] { "click Banner/LoginBtn", "type LoginUI/Account " + account, "type LoginUI/Password 123456", "click LoginUI/LoginBtn" };
+
     /// Logs in the seeded user with a history from the home page.
-    public static readonly string[] LoginSeeded =
+    public static readonly string[] LoginSeeded = Login("13800000000");
+
+    /// Registers 13811112222 (password abc123) with the SMS code the server sends; ends on the home page.
+    public static readonly string[] RegisterNewUser =
     {
-        "click Banner/LoginBtn", "type LoginUI/Account 13800000000", "type LoginUI/Password 123456", "click LoginUI/LoginBtn",
+        "click Banner/LoginBtn", "click LoginUI/RegisterBtn", "type RegisterUI/Account 13811112222", "click RegisterUI/VerificationBtn",
+        "type RegisterUI/VerificationCode {code}", "type RegisterUI/Password abc123", "click RegisterUI/RegisterBtn",
     };
 
     public void Dispose()

@@ -54,15 +54,13 @@ public class OnePayTests
     public void ConfirmWithoutAnAddressToastsUntilOneIsAddedAndThePhoneCanChange()
     {
         using var h = new Harness();
-        string output = h.Run("click Banner/LoginBtn", "click LoginUI/RegisterBtn", "type RegisterUI/Account 13811112222",
-            "click RegisterUI/VerificationBtn", "type RegisterUI/VerificationCode {code}", "type RegisterUI/Password abc123",
-            "click RegisterUI/RegisterBtn", "click HomePage/YiyuanBtn", "click " + Offers + "SubItem(Clone)/Block1/BuyBtn",
+        string output = h.Run(Harness.RegisterNewUser.Concat(new[] { "click HomePage/YiyuanBtn", "click " + Offers + "SubItem(Clone)/Block1/BuyBtn",
             "click " + Page + "BuyBtn", "click SubmitOnePayOrderPanel/SubmitOrderBtn", "click SubmitOnePayOrderPanel/AddNewAddressBtn",
             "type AddNewAddress/Addressee/Input 李四", "type AddNewAddress/Telephone/Input 13766667777",
             "type AddNewAddress/Address/Input 长安路1号", "click AddNewAddress/SubmitOrderBtn", "click SubmitOnePayOrderPanel/BindingOrderBtn",
             "type ChangeTelephoneBinding/Account 13855556666", "click ChangeTelephoneBinding/BindingVerificationBtn",
             "type ChangeTelephoneBinding/VerificationCode {code}", "click ChangeTelephoneBinding/BindingSubmitBtn", "show",
-            "click SubmitOnePayOrderPanel/SubmitOrderBtn", "click PayOrderPanel/PayBtn", "show");
+            "click SubmitOnePayOrderPanel/SubmitOrderBtn", "click PayOrderPanel/PayBtn", "show" }).ToArray());
         Assert.Contains("TOAST: " + Location.SubmitOrderAddressNull, output);
         Assert.Contains("SubmitOnePayOrderPanel/AddressInformation/AddresseeTitle/#0: \"李四\"", output);
         Assert.Contains("SubmitOnePayOrderPanel/BindingTelephone/Telephone: \"13855556666\"", output);

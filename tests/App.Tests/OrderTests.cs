@@ -6,15 +6,6 @@ public class OrderTests
     const string Rows = "MyOrderPanel/ScrollView/Grid/";
     const string Addresses = "AddressManager/ScrollView/Grid/";
 
-    static string[] Login(string account) =>
-        new[] { "click Banner/LoginBtn", "type LoginUI/Account " + account, "type LoginUI/Password 123456", "click LoginUI/LoginBtn" };
-
-    static readonly string[] RegisterNewUser =
-    {
-        "click Banner/LoginBtn", "click LoginUI/RegisterBtn", "type RegisterUI/Account 13811112222", "click RegisterUI/VerificationBtn",
-        "type RegisterUI/VerificationCode {code}", "type RegisterUI/Password abc123", "click RegisterUI/RegisterBtn",
-    };
-
     /// The order form of a shop of the first school (row 0: 阳光托管中心, row 1: 小博士午托).
     static string[] OrderForm(int row) => new[]
     {
@@ -29,7 +20,7 @@ public class OrderTests
     public void OrderFormFollowsCategoryAndTimeChangesThePhoneAndSubmits()
     {
         using var h = new Harness();
-        string output = h.Run(Steps(Login("13800000000"), OrderForm(0), new[]
+        string output = h.Run(Steps(Harness.Login("13800000000"), OrderForm(0), new[]
         {
             "select SubmitOrderPanel/CategoryBg/CategoryList/CategoryBtn 临时托", "click SubmitOrderPanel/AddBtn", "click SubmitOrderPanel/AddBtn",
             "click SubmitOrderPanel/JianBtn", "show", "type SubmitOrderPanel/TimeBg/PriceValue", "click SubmitOrderPanel/SubmitOrderBtn",
@@ -50,14 +41,14 @@ public class OrderTests
     public void OwnShopCannotBeBought()
     {
         using var h = new Harness();
-        Assert.Contains("TOAST: " + Location.MySelfSumbitOrder, h.Run(Steps(Login("13900000001"), OrderForm(0))));
+        Assert.Contains("TOAST: " + Location.MySelfSumbitOrder, h.Run(Steps(Harness.Login("13900000001"), OrderForm(0))));
     }
 
     [Fact]
     public void RedPacketCoveredOrderCompletesAndACashOrderStaysUnpaid()
     {
         using var h = new Harness();
-        string output = h.Run(Steps(RegisterNewUser, OrderForm(0), new[]
+        string output = h.Run(Steps(Harness.RegisterNewUser, OrderForm(0), new[]
         {
             "select SubmitOrderPanel/CategoryBg/CategoryList/CategoryBtn 临时托", "click SubmitOrderPanel/SubmitOrderBtn", "show",
             "click PayOrderPanel/PayBtn", "show", "click Banner/BackBtn", "click ProductDetailPanel/ProductDetail(Clone)/DetailBuyBtn",
@@ -78,7 +69,7 @@ public class OrderTests
     public void PaySuccessLeadsToTheOrderDetailMyOrdersAndARecommendedShop()
     {
         using var h = new Harness();
-        string output = h.Run(Steps(RegisterNewUser, OrderForm(0), new[]
+        string output = h.Run(Steps(Harness.RegisterNewUser, OrderForm(0), new[]
         {
             "select SubmitOrderPanel/CategoryBg/CategoryList/CategoryBtn 临时托", "click SubmitOrderPanel/SubmitOrderBtn",
             "click PayOrderPanel/PayBtn", "click PaySuccessPanel/SuccessPayDetailBtn", "show", "click Banner/BackBtn",
@@ -94,7 +85,7 @@ public class OrderTests
     public void MyOrdersTabsPayCancelAndDetailActions()
     {
         using var h = new Harness();
-        string output = h.Run(Steps(Login("13800000000"), new[]
+        string output = h.Run(Steps(Harness.Login("13800000000"), new[]
         {
             "click Buttom/Button1", "click MyselfPanel/MyOrderBtn", "click MyOrderPanel/Tabs/WeiPingJiaBtn", "show",
             "click MyOrderPanel/Tabs/WeiFuKuanBtn", "click " + Rows + "OrderItem(Clone)/MyOrderPayBtn", "click PayOrderPanel/PayBtn",
@@ -117,7 +108,7 @@ public class OrderTests
     public void AddressesAreAddedEditedDefaultedAndDeleted()
     {
         using var h = new Harness();
-        string output = h.Run(Steps(Login("13800000000"), OrderForm(1), new[]
+        string output = h.Run(Steps(Harness.Login("13800000000"), OrderForm(1), new[]
         {
             "click SubmitOrderPanel/AddressBtn", "click AddressManager/NewAddressBtn", "click AddNewAddress/SubmitOrderBtn",
             "type AddNewAddress/Addressee/Input 李四", "type AddNewAddress/Telephone/Input 13766667777", "type AddNewAddress/Address/Input 长安路1号",

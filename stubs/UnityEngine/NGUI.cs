@@ -143,16 +143,16 @@ public class UIPopupList : UIWidgetContainer
         get { return mValue; }
         set
         {
-            if (mValue == value) return;
             mValue = value;
-            EventDelegate.Execute(onChange);
+            if (value != null) EventDelegate.Execute(onChange);
         }
     }
 
-    /// <summary>As NGUI does, a popup with no selection starts on its first item.</summary>
+    /// <summary>As NGUI does, a popup applies the value set before Start, or with none starts on its first item.</summary>
     void Start()
     {
-        if (string.IsNullOrEmpty(mValue) && items.Count > 0) value = items[0];
+        if (!string.IsNullOrEmpty(mValue)) value = mValue;
+        else if (items.Count > 0) value = items[0];
     }
 
     public void Clear() { items.Clear(); }

@@ -6,7 +6,7 @@ public class OrderTests
     const string Rows = "MyOrderPanel/ScrollView/Grid/";
     const string Addresses = "AddressManager/ScrollView/Grid/";
 
-    /// The order form of a shop of the first school (row 0: 阳光托管中心, row 1: 小博士午托).
+    /// The order form of a shop of the first school (row 0: 阳光托管中心, row 1: 小博士午托, row 2: 启明星托管).
     static string[] OrderForm(int row) => new[]
     {
         "type HomePage/SearchInput 西安交通大学", "click HomePage/QueryList/Grid/QueryItem(Clone)",
@@ -20,8 +20,10 @@ public class OrderTests
     public void OrderFormFollowsCategoryAndTimeChangesThePhoneAndSubmits()
     {
         using var h = new Harness();
-        string output = h.Run(Steps(Harness.Login("13800000000"), OrderForm(0), new[]
+        string output = h.Run(Steps(Harness.Login("13800000000"), OrderForm(2), new[]
         {
+            "click Banner/BackBtn", "click Banner/BackBtn", "click ProductListPanel/ListScrollView/Grid/ProductItem(Clone)",
+            "click ProductDetailPanel/ProductDetail(Clone)/DetailBuyBtn", "show SubmitOrderPanel/TotalBg",
             "select SubmitOrderPanel/CategoryBg/CategoryList/CategoryBtn 临时托", "click SubmitOrderPanel/AddBtn", "click SubmitOrderPanel/AddBtn",
             "click SubmitOrderPanel/JianBtn", "show", "type SubmitOrderPanel/TimeBg/PriceValue", "click SubmitOrderPanel/SubmitOrderBtn",
             "click SubmitOrderPanel/BindingOrderBtn", "type ChangeTelephoneBinding/Account 13855556666",
@@ -29,6 +31,7 @@ public class OrderTests
             "click ChangeTelephoneBinding/BindingSubmitBtn", "type SubmitOrderPanel/TimeBg/PriceValue 2", "show",
             "click SubmitOrderPanel/SubmitOrderBtn", "show",
         }));
+        Assert.Contains("SubmitOrderPanel/TotalBg/TotalValue: \"800元\"", output);
         Assert.Contains("SubmitOrderPanel/TotalBg/TotalValue: \"30元\"", output);
         Assert.Contains("SubmitOrderPanel/TimeBg/PriceValue/Unit: \"天\"", output);
         Assert.Contains("TOAST: " + Location.SubmitOrderTimeNull, output);
@@ -115,7 +118,10 @@ public class OrderTests
             "select AddNewAddress/Address/ProvinceList/Popup 北京市", "select AddNewAddress/Address/CityList/Popup 北京市",
             "select AddNewAddress/Address/AreaList/Popup 海淀区", "click AddNewAddress/SubmitOrderBtn",
             "click " + Addresses + "AddressItem(Clone)#2/Bg2/EditBtn", "show", "type EditAddress/Address/Input 长安路2号",
-            "click EditAddress/SubmitOrderBtn", "click " + Addresses + "AddressItem(Clone)#2/Bg2/DefaultAddress",
+            "select EditAddress/Address/ProvinceList/Popup 陕西省", "select EditAddress/Address/CityList/Popup 咸阳市",
+            "select EditAddress/Address/AreaList/Popup 秦都区", "click EditAddress/SubmitOrderBtn",
+            "click " + Addresses + "AddressItem(Clone)#2/Bg2/EditBtn", "show EditAddress/Address", "click Banner/BackBtn",
+            "click " + Addresses + "AddressItem(Clone)#2/Bg2/DefaultAddress",
             "click " + Addresses + "AddressItem(Clone)/Bg2/DelBtn", "click AddressManager/DeletePanel/DelAddressBtn", "show",
             "click Banner/BackBtn", "click SubmitOrderPanel/AddNewAddressBtn", "type AddNewAddress/Addressee/Input 王五",
             "type AddNewAddress/Telephone/Input 13755554444", "type AddNewAddress/Address/Input 友谊路3号",
@@ -123,6 +129,8 @@ public class OrderTests
         }));
         Assert.Contains("TOAST: " + Location.AddressUsernameNull, output);
         Assert.Contains("EditAddress/Address/CityList/Popup: popup=\"北京市\" [北京市]", output);
+        Assert.Contains("EditAddress/Address/CityList/Popup: popup=\"咸阳市\"", output);
+        Assert.Contains("EditAddress/Address/AreaList/Popup: popup=\"秦都区\"", output);
         Assert.Contains("TOAST: " + Location.DelAddressSuccess, output);
         Assert.Contains(Addresses + "AddressItem(Clone)#1/Bg2/DefaultAddress: toggle=True", output);
         Assert.Contains(Addresses + "AddressItem(Clone)#1/Bg1/Address: \"长安路2号\"", output);

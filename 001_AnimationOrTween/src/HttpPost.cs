@@ -1246,6 +1246,7 @@ public class HttpPost : MonoBehaviour
                         Config.curUserInfo.telephone = data["account_info"]["phone"].ToString();
                         Config.curUserInfo.token = data["account_info"]["token"].ToString();
                         Config.curUserInfo.user_name = data["account_info"]["user_name"].ToString();
+                        Config.curUserInfo.user_imgurl = data["account_info"]["user_imgurl"].ToString();
                         GameData.Save<UserInfo>(KeyData.UserInfo.ToString(), Config.curUserInfo);
                         gameObject.GetComponent<ForgetPasswordUI>().ExecuteAnim();
                         ToastHint(Location.EditSuccess);

@@ -33,11 +33,13 @@ public class OnePayUI : MonoBehaviour
     void OnEnable()
     {
         // Coming back from these screens keeps the existing grid and category items; any other
-        // entry rebuilds them, which adds new children without removing the old ones here.
+        // entry clears the page and rebuilds it on category 1, the one the home page loads.
         if (Config.curUIMode != UIMode.MessageList
             && Config.curUIMode != UIMode.SubmitOnePayOrder
             && Config.curUIMode != UIMode.OnePayDetail)
         {
+            DestoryPage();
+            transform.FindChild("OnePay").FindChild("CategoryId").GetComponent<UILabel>().text = "1";
             RefreshCategory();
             Refresh();
         }

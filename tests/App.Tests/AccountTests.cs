@@ -68,11 +68,13 @@ public class AccountTests
             "click ForgetPasswordUI/ForgetVerificationBtn", "type ForgetPasswordUI/VerificationCode {code}",
             "type ForgetPasswordUI/Password newpw123", "type ForgetPasswordUI/PasswordQueRen newpw124", "click ForgetPasswordUI/ForgetRegisterBtn",
             "type ForgetPasswordUI/PasswordQueRen newpw123", "click ForgetPasswordUI/ForgetRegisterBtn", "show",
-            "click Buttom/Button1", "click MyselfPanel/SettingBtn", "click AccountSetting/QuitBtn",
+            "click Buttom/Button1", "show MyselfPanel/HeadBtn", "click MyselfPanel/SettingBtn", "click AccountSetting/QuitBtn",
             "click Banner/LoginBtn", "type LoginUI/Account 13800000000", "type LoginUI/Password 123456", "click LoginUI/LoginBtn");
         Assert.Contains("TOAST: " + Location.PasswordNo, output);
         Assert.Contains("TOAST: " + Location.EditSuccess, output);
         Assert.Contains("HomePage/SearchInput", output);
+        Assert.Contains("MyselfPanel/HeadBtn/Head: texture=" + h.Server.BaseUrl + "images/", output);
+        Assert.DoesNotContain("Exception", h.Err);
         Assert.EndsWith("TOAST: " + Location.LoginError, output.Replace("UMENG: kill", "").Trim());
     }
 

@@ -15,14 +15,18 @@ public class OnePayTests
     {
         using var h = new Harness();
         string output = h.Run(Seeded("click HomePage/YiyuanBtn", "show", "click " + Categories + "CategoryItem(Clone)#1", "show " + Offers.TrimEnd('/'),
-            "click " + Categories + "CategoryItem(Clone)", "click " + Offers + "SubItem(Clone)/Block2/BuyBtn", "show",
-            "click " + Page + "DetailScrollView/Table/Quest0/Tween/EvaluationList/OnePayEvaluationItem(Clone)/Image1", "show OnePayDetailPanel/ImagePanel"));
+            "click Banner/BackBtn", "click HomePage/YiyuanBtn", "click Buttom/Button1", "click Buttom/Button", "click HomePage/YiyuanBtn",
+            "show " + Categories.TrimEnd('/'), "click " + Offers + "SubItem(Clone)/Block2/BuyBtn", "show",
+            "click " + Page + "DetailScrollView/Table/Quest0/Tween/EvaluationList/OnePayEvaluationItem(Clone)/Image1", "show OnePayDetailPanel/ImagePanel",
+            "click " + Page + "BuyBtn", "show SubmitOnePayOrderPanel/OrderNameBg"));
         Assert.Contains(Categories + "CategoryItem(Clone)#2/CategoryName: \"生活\"", output);
         Assert.Contains(Offers + "SubItem(Clone)/Block2/Description: \"午餐代金券\"", output);
         Assert.Contains(Offers + "SubItem(Clone)/Block2/Description: \"蓝牙耳机\"", output);
         Assert.Contains(Page + "DetailScrollView/Table/Quest0/Tween/EvaluationList/OnePayEvaluationItem(Clone)/UserContent: \"代金券很划算。\"", output);
         Assert.Contains(Page + "DetailScrollView/Table/Quest1/Tween/Introduction/ImageIntro(Clone): texture=" + h.Server.BaseUrl + "images/offerintro2_1.png", output);
         Assert.Contains("OnePayDetailPanel/ImagePanel/BigImage/BigImage(Clone): texture=" + h.Server.BaseUrl + "images/review404_1.png", output);
+        Assert.DoesNotContain(Categories + "CategoryItem(Clone)#3", output);
+        Assert.Contains("SubmitOnePayOrderPanel/OrderNameBg/CategoryImg/#0: \"美食\"", output);
     }
 
     [Fact]

@@ -6,11 +6,13 @@ here="$(cd "$(dirname "$0")" && pwd)"
 dotnet build "$here/App" -v q -nologo >&2
 dotnet build "$here/stubs/XproServer" -v q -nologo >&2
 port=$(python3 -c 'import socket; s=socket.socket(); s.bind(("127.0.0.1",0)); print(s.getsockname()[1]); s.close()')
-dotnet "$here/stubs/XproServer/bin/Debug/net10.0/XproServer.dll" "$port" >&2 &
+log=$(mktemp)
+dotnet "$here/stubs/XproServer/bin/Debug/net10.0/XproServer.dll" "$port" > >(tee "$log" >&2) &
 server=$!
-trap 'kill $server 2>/dev/null || true' EXIT
-for _ in $(seq 1 100); do
-  (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null && break
+trap 'kill $server 2>/dev/null || true; rm -f "$log"' EXIT
+# Waits for the server's own "serving" line; connecting while it starts can break its listener.
+for _ in $(seq 1 300); do
+  grep -q "serving" "$log" && break
   sleep 0.1
 done
 export PERSISTENT_DATA_PATH="${PERSISTENT_DATA_PATH:-$PWD/PersistentData}"

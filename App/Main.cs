@@ -13,7 +13,8 @@ public static class Program
         Console.OutputEncoding = new UTF8Encoding(false);
         Console.InputEncoding = new UTF8Encoding(false);
         string url = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("XPRO_URL");
-        if (!string.IsNullOrEmpty(url)) Config.serverUrl = url.EndsWith("/") ? url : url + "/";
+        // With neither, the replacement server's own default address (stubs/XproServer).
+        Config.serverUrl = string.IsNullOrEmpty(url) ? "http://127.0.0.1:5080/XPRO/" : url.EndsWith("/") ? url : url + "/";
         Startup.Build();
         Player.Run(Console.In, () => Config.curUIObj);
         return 0;

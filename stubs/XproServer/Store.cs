@@ -25,8 +25,12 @@ public class Store
     /// <summary>Texts the server would send by SMS, in order; each is also printed.</summary>
     public readonly List<string> Sms = new List<string>();
 
-    /// <summary>Local time of the server; a test may set it.</summary>
-    public Func<DateTime> Now = () => DateTime.Now;
+    TimeSpan clockOffset;
+
+    /// <summary>The server's clock: the machine's, or since StartClockAt running on from the time given there.</summary>
+    public DateTime Now() { return DateTime.Now + clockOffset; }
+
+    public void StartClockAt(DateTime start) { clockOffset = start - DateTime.Now; }
 
     public Store(JsonObject seed, string baseUrl)
     {
@@ -388,8 +392,7 @@ public class Store
 
     string Stars(JsonObject shop)
     {
-        var list = ShopComments("shop", S(shop, "shops_id"));
-        return list.Count == 0 ? S(shop, "mark") : Math.Max(1, (int)Math.Round(list.Average(c => I(S(c, "mark"))))).ToString();
+        return Math.Max(1, (int)Math.Round(AverageMark(shop))).ToString();
     }
 
     JsonObject ShopRow(JsonObject shop, JsonObject school, string descKey)
@@ -454,13 +457,19 @@ public class Store
         }));
     }
 
+    /// <summary>The mean mark of a shop's reviews, or its seeded mark while it has none.</summary>
+    double AverageMark(JsonObject shop)
+    {
+        var list = ShopComments("shop", S(shop, "shops_id"));
+        return list.Count == 0 ? I(S(shop, "mark")) : list.Average(c => I(S(c, "mark")));
+    }
+
     JsonObject ShopDetail(string schoolName, string shopId)
     {
         var shop = Find(shops, "shops_id", shopId);
         if (shop == null) return Success("null");
         var school = School(schoolName) ?? SchoolOf(shop);
-        var list = ShopComments("shop", shopId);
-        double avg = list.Count == 0 ? I(S(shop, "mark")) : list.Average(c => I(S(c, "mark")));
+        double avg = AverageMark(shop), mean = shops.Average(AverageMark);
         var o = ShopRow(shop, school, "shops_intro");
         o["school_name"] = S(school, "name");
         o["shops_address"] = S(shop, "shops_address");
@@ -468,14 +477,14 @@ public class Store
         o["cooperation_process"] = Img("process" + shopId);
         o["lasts_day"] = S(shop, "lasts_day");
         o["mark"] = Stars(shop);
-        o["avgmark"] = ((int)Math.Round(avg * 20)) + "%";
+        o["avgmark"] = ((int)Math.Round((avg - mean) / mean * 100)) + "%";
         o["count_mark"] = avg.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture);
         o["categoryList"] = Array(Prices(shop).Select(p => new JsonObject
         {
             ["cp_category"] = S(Category(S(p, "category_id")), "category_name"), ["cp_category_id"] = S(p, "category_id"), ["cp_price"] = S(p, "price"),
         }));
         o["shops_phone"] = S(shop, "shops_phone");
-        o["commentList"] = CommentsJson(list, true);
+        o["commentList"] = CommentsJson(ShopComments("shop", shopId), true);
         o["introImgs"] = Array(Enumerable.Range(1, I(S(shop, "intro_images"))).Select(i => new JsonObject { ["in_imgurl"] = Img("intro" + shopId + "_" + i) }));
         return Success(o);
     }

@@ -58,7 +58,8 @@ public class BrowseTests
             "click " + Grid + "ProductItem(Clone)", "show", "select " + Page + "ProductDetail/ItemDetail1/PopupList/CategoryBtn 临时托",
             "show " + Page + "ProductDetail/ItemDetail1", "click " + reviews + "EvaluationItem(Clone)/Image1", "show ProductDetailPanel/ImagePanel",
             "click ProductDetailPanel/ImagePanel/BigImage/ScreenBg", "click " + Page + "DetailScrollView/Table/Quest2/Tween/#0/ProcessTexture(Clone)",
-            "show ProductDetailPanel/ImagePanel",
+            "show ProductDetailPanel/ImagePanel", "click Banner/BackBtn", "click " + Grid + "ProductItem(Clone)#3",
+            "show " + Page + "DetailScrollView/Table/Quest3",
         }).ToArray());
         Assert.Contains(Page + "ProductDetail/BannerTitle/#0: \"阳光托管中心\"", output);
         Assert.Contains(Page + "ProductDetail/ItemDetail1/PopupList/CategoryBtn: popup=\"全托\" [全托|午托|临时托]", output);
@@ -68,6 +69,7 @@ public class BrowseTests
         Assert.Contains(Page + "ProductDetail/ItemDetail1/Price: \"15\"", output);
         Assert.Contains("ProductDetailPanel/ImagePanel/BigImage/BigImage(Clone): texture=" + h.Server.BaseUrl + "images/review402_1.png", output);
         Assert.Contains("ProductDetailPanel/ImagePanel/BigImage/BigImage(Clone): texture=" + h.Server.BaseUrl + "images/process1.png", output);
+        Assert.Contains(Page + "DetailScrollView/Table/Quest3/Tween/SchoolDetail/RateDetail: \"[FF5D5D]3分[-][878787]低于同行业-", output);
     }
 
     [Fact]

@@ -74,11 +74,11 @@ public class PersonalTests
     public void RedPacketGrabWaitsForTheCountdownThenGivesOnePacketPerPeriod()
     {
         using var h = new Harness();
-        h.Server.Store.Now = () => new DateTime(2026, 12, 13, 10, 30, 0);
+        h.Server.Store.StartClockAt(new DateTime(2026, 12, 13, 10, 30, 0));
         string closed = h.Run(Harness.LoginSeeded.Concat(new[] { "click HomePage/HongBaoBtn", "show", "click HongBaoPanel/HongBaoBtn" }).ToArray());
         Assert.Contains("HongBaoPanel/Time/Minute/Value: \"29\"", closed);
         Assert.Contains("TOAST: 时间未到，请耐心等待！", closed);
-        h.Server.Store.Now = () => new DateTime(2026, 12, 13, 11, 5, 0);
+        h.Server.Store.StartClockAt(new DateTime(2026, 12, 13, 11, 5, 0));
         string open = h.Run(Harness.LoginSeeded.Concat(new[]
         {
             "click HomePage/HongBaoBtn", "click HongBaoPanel/HongBaoBtn", "show", "click Banner/BackBtn", "click HomePage/HongBaoBtn",

@@ -137,13 +137,9 @@ public static class Startup
 
         // Shared row templates.
         var featureItem = Template("FeatureItem");
-        featureItem.GetComponent<UISprite>();
         At(featureItem, "Label").GetComponent<UILabel>();
         var productListScroll = At(productList, "ListScrollView");
-        productListScroll.GetComponent<UIScrollView>();
-        productListScroll.GetComponent<UIPanel>();
         var productGrid = At(productListScroll, "Grid");
-        productGrid.GetComponent<UIGrid>();
         var productItem = Template("ProductItem");
         Script<ProductListEvent>(productItem, "productListUI", productList, "productDetailUI", productDetail, "listScrollView", productListScroll, "bannerUI", banner);
         var queryItem = Template("QueryItem");
@@ -172,7 +168,6 @@ public static class Startup
             "queryGrid", At(home, "QueryList/Grid"), "queryItem", queryItem, "productGrid", productGrid, "productItem", productItem,
             "featureItem", featureItem, "hongbaoUI", hongBao, "onepayUI", onePay, "guanlianUI", guanlian,
             "messageBtn", At(banner, "MessageBtn"), "sliderImg1", At(home, "Slider/Image1"), "sliderImg2", At(home, "Slider/Image2"));
-        At(home, "QueryList").GetComponent<UIScrollView>();
         At(home, "Slider/Image1").GetComponent<UITexture>();
         At(home, "Slider/Image2").GetComponent<UITexture>();
         EventDelegate.Add(Input(At(home, "SearchInput")).onChange, homeUI.OnChangeQuery);
@@ -183,6 +178,9 @@ public static class Startup
         Script<TelephonePanelUI>(At(login, "TelephonePanel"), "loginUI", login);
         Input(At(login, "Account"));
         Input(At(login, "Password"));
+        foreach (string field in new[] { "Input", "YanZhengInput" }) Input(At(login, "TelephonePanel/DialogTips/DialogBg/" + field));
+        foreach (string field in new[] { "Account", "VerificationCode", "Password" }) Input(At(register, field));
+        foreach (string field in new[] { "Account", "VerificationCode", "Password", "PasswordQueRen" }) Input(At(forget, field));
         EventDelegate.Add(At(login, "AutoLoginBtn").GetComponent<UIToggle>().onChange, loginUI.AutoLoginChange);
         Script<RegisterUI>(register, "homepageUI", home);
         Script<ForgetPasswordUI>(forget, "homepageUI", home);
@@ -208,12 +206,9 @@ public static class Startup
         At(page, "DetailScrollView/Table/ItemDetail3/GetTelephone/Tween/GetTelephoneBg/GetTelePhoneBtn/Label").GetComponent<UILabel>();
         Input(At(page, "DetailScrollView/Table/ItemDetail3/GetTelephone/Tween/GetTelephoneBg/GetTelephoneInput"));
         var processTexture = Template("ProcessTexture");
-        processTexture.GetComponent<UITexture>();
         var evaluationItem = Template("EvaluationItem");
         var imageIntro = Template("ImageIntro");
-        imageIntro.GetComponent<UITexture>();
         var bigImage = Template("BigImage");
-        bigImage.GetComponent<UITexture>();
         var productDetailUI = Script<ProductDetailUI>(productDetail, "bannerUI", banner, "submitOrderUI", submitOrder,
             "featureItem", featureItem, "evaluationItem", evaluationItem, "processTexture", processTexture, "imageIntro", imageIntro,
             "imagePanel", At(productDetail, "ImagePanel"), "bigImage", bigImage, "productDetail", page);
@@ -232,7 +227,6 @@ public static class Startup
         Script<PayOrderUI>(payOrder, "bannerUI", banner, "paySuccessPanel", paySuccess, "ZhiFuBaoBtn", At(payOrder, "ZhiFuBaoBg/ZhiFuBaoBtn"),
             "WeixinBtn", At(payOrder, "WeixinBg/WeixinBtn"), "onePayOrder", myOnePayOrder);
         At(payOrder, "ZhiFuBaoBg/ZhiFuBaoBtn").GetComponent<UIToggle>().startsActive = true;
-        At(payOrder, "WeixinBg/WeixinBtn").GetComponent<UIToggle>();
 
         var interestItem = Template("InterestedProductListItem");
         Script<InterestProductListEvent>(interestItem, "productListUI", paySuccess, "productDetailUI", productDetail, "bannerUI", banner);
@@ -258,7 +252,6 @@ public static class Startup
         StarRows(At(submitItem, "Tween/DaiPingJia"));
         MirroredInput(At(submitItem, "Tween/DaiPingJia"));
         var evaluatedImage = Template("EvaluatedImageItem");
-        evaluatedImage.GetComponent<UITexture>();
         At(evaluatedImage, "DelImageBtn");
         Script<MyEvaluatedUI>(myEvaluated, "itemSubmit", submitItem, "itemView", Template("EvaluatedViewItem"),
             "table", At(myEvaluated, "ScrollView/Table"), "imagePanel", Hidden(At(myEvaluated, "ImagePanel")), "bigImage", bigImage,
@@ -276,14 +269,13 @@ public static class Startup
         Input(At(changeUsername, "Username"));
         Script<ChangePasswordUI>(changePassword, "accountSetting", accountSetting);
         foreach (string field in new[] { "Password", "PasswordNew", "PasswordNewQueren" }) Input(At(changePassword, field));
-        Script<ChangeTelephoneBindingUI>(changeBinding, "accountSetting", accountSetting);
+        Script<ChangeTelephoneBindingUI>(changeBinding);
         Input(At(changeBinding, "Account"));
         Input(At(changeBinding, "VerificationCode"));
         Script<AboutUI>(about);
 
         // Addresses.
         var addressItem = Template("AddressItem");
-        At(addressItem, "Bg2/DefaultAddress").GetComponent<UIToggle>();
         Script<AddressManagerUI>(addressManager, "addNewAddressUI", addAddress, "editAddressUI", editAddress, "addressItem", addressItem,
             "addressGrid", At(addressManager, "ScrollView/Grid"), "deletePanel", Hidden(At(addressManager, "DeletePanel")));
         Script<AddNewAddressUI>(addAddress, "provinceCategory", Picker(At(addAddress, "Address/ProvinceList")),
@@ -303,13 +295,11 @@ public static class Startup
         var messageItem = Template("MessageItem");
         Script<MessageListEvent>(messageItem, "messageDetailUI", messageDetail, "bannerUI", banner, "messageListUI", messageList);
         Script<MessageListUI>(messageList, "messageItem", messageItem, "messageGrid", At(messageList, "ScrollView/Grid"));
-        messageList.GetComponent<UIPanel>();
         var messageImage = Template("MessageImage");
-        messageImage.GetComponent<UITexture>();
         Script<MessageDetailUI>(messageDetail, "imageItem", messageImage);
 
         // Red packets and points.
-        Script<HongBaoUI>(hongBao, "bannerUI", banner, "qiang1", At(hongBao, "Qiang1"), "qiang2", Hidden(At(hongBao, "Qiang2")),
+        Script<HongBaoUI>(hongBao, "qiang1", At(hongBao, "Qiang1"), "qiang2", Hidden(At(hongBao, "Qiang2")),
             "time", At(hongBao, "Time"), "price", Hidden(At(hongBao, "Price")), "HongBaoBtn", At(hongBao, "HongBaoBtn"));
         Script<MyHongBaoUI>(myHongBao, "itemChild", Template("HongBaoItem"), "uiGrid", At(myHongBao, "ScrollView/Grid"));
         var ruleItem = Template("RuleItem");
@@ -319,7 +309,6 @@ public static class Startup
 
         // Points shop.
         var tweenCategory = At(onePay, "Category/TweenCategory");
-        At(onePay, "Category/SlicedSprite (Row Outline)").GetComponent<UIPlayTween>();
         var categoryItem = Template("CategoryItem");
         Script<OnePayCategoryEvent>(categoryItem, "tweenCategory", tweenCategory, "onePayUI", onePay);
         Script<OnePayUI>(onePay, "tweenCategory", tweenCategory, "categoryItem", categoryItem, "uiGrid", At(onePay, "ScrollView/Grid"),

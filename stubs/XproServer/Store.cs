@@ -8,7 +8,7 @@ namespace XproServer;
 
 public class Store
 {
-    static readonly byte[] BlankPng = Convert.FromBase64String(
+    public static readonly byte[] BlankPng = Convert.FromBase64String(
         "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8/5+hHgAHggJ/PchI7wAAAABJRU5ErkJggg==");
 
     readonly string baseUrl;

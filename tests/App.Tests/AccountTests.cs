@@ -38,8 +38,7 @@ public class AccountTests
     public void LoginReturnsToTheAskingScreenAndAutoLoginSurvivesARestart()
     {
         using var h = new Harness();
-        string first = h.Run("click Buttom/Button1", "type LoginUI/Account 13800000000", "type LoginUI/Password 123456",
-            "toggle LoginUI/AutoLoginBtn true", "click LoginUI/LoginBtn", "show");
+        string first = h.Run(Harness.AutoLoginSeeded.Append("show").ToArray());
         Assert.Contains("TOAST: " + Location.LoginSuccess, first);
         Assert.Contains("HomePage/SearchInput", first);
         string second = h.Run("click Buttom/Button1", "show");
@@ -82,7 +81,7 @@ public class AccountTests
     public void SocialLoginBindsANewUidAndLogsAKnownOneIn()
     {
         using var h = new Harness();
-        const string signIn = "send LoginUI LoginForQQAndSinaCallBack qq123#小王#http://127.0.0.1:9/a.png#男#qq";
+        string signIn = "send LoginUI LoginForQQAndSinaCallBack qq123#小王#" + h.Server.BaseUrl + "images/qqhead.png#男#qq";
         const string panel = "LoginUI/TelephonePanel/DialogTips/DialogBg/";
         string output = h.Run("click Banner/LoginBtn", "click LoginUI/SinaBtn", "click LoginUI/QQBtn", "click LoginUI/Wechat", signIn,
             "type " + panel + "Input 13822223333", "click " + panel + "VerificationBtn", "type " + panel + "YanZhengInput {code}",
@@ -91,7 +90,7 @@ public class AccountTests
         Assert.Contains("SIGN-IN: LoginForSina", output);
         Assert.Contains("SIGN-IN: LoginForQQ", output);
         Assert.Contains("SIGN-IN: LoginForWeixin", output);
-        Assert.Contains("MyselfPanel/HeadBtn/Head: texture=http://127.0.0.1:9/a.png", output);
+        Assert.Contains("MyselfPanel/HeadBtn/Head: texture=" + h.Server.BaseUrl + "images/qqhead.png", output);
         Assert.DoesNotContain("LoginUI/Account", output);
     }
 
@@ -99,8 +98,7 @@ public class AccountTests
     public void LogoutEndsTheSessionAndTheNextRunStartsLoggedOut()
     {
         using var h = new Harness();
-        h.Run("click Banner/LoginBtn", "type LoginUI/Account 13800000000", "type LoginUI/Password 123456",
-            "toggle LoginUI/AutoLoginBtn true", "click LoginUI/LoginBtn");
+        h.Run(Harness.AutoLoginSeeded);
         string output = h.Run("click Buttom/Button1", "click MyselfPanel/SettingBtn", "click AccountSetting/QuitBtn", "click Buttom/Button1", "show");
         Assert.Contains("LoginUI/AutoLoginBtn", output);
         Assert.Contains("LoginUI/AutoLoginBtn", h.Run("click Buttom/Button1", "show"));

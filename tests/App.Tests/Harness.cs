@@ -61,8 +61,7 @@ public sealed class Harness : IDisposable
     /// A photo file in the persistent data folder, as the native camera leaves it.
     public void Photo(string name)
     {
-        File.WriteAllBytes(Path.Combine(DataPath, name), Convert.FromBase64String(
-            "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8/5+hHgAHggJ/PchI7wAAAABJRU5ErkJggg=="));
+        File.WriteAllBytes(Path.Combine(DataPath, name), Store.BlankPng);
     }
 
     /// Logs in from the home page's header.
@@ -71,6 +70,9 @@ public sealed class Harness : IDisposable
 
     /// Logs in the seeded user with a history from the home page.
     public static readonly string[] LoginSeeded = Login("13800000000");
+
+    /// Logs the seeded user in from the home page with automatic login on, so later runs start logged in.
+    public static readonly string[] AutoLoginSeeded = LoginSeeded.SkipLast(1).Append("toggle LoginUI/AutoLoginBtn true").Append("click LoginUI/LoginBtn").ToArray();
 
     /// Registers 13811112222 (password abc123) with the SMS code the server sends; ends on the home page.
     public static readonly string[] RegisterNewUser =

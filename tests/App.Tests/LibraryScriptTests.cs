@@ -49,7 +49,7 @@ public class LibraryScriptTests
         var script = viewport.AddComponent<UIViewport>();
         script.topLeft = topLeft;
         script.bottomRight = bottomRight;
-        script.fullSize = 2f;
+        script.fullSize = 3f;
 
         var from = new GameObject("From");
         var to = new GameObject("To");
@@ -59,7 +59,7 @@ public class LibraryScriptTests
         Player.RunFor(Config.animSpeed + 0.1f);
 
         Assert.Equal(new Rect(0f, 0.25f, 0.5f, 0.5f), camera.rect);
-        Assert.Equal(1f, camera.orthographicSize);
+        Assert.Equal(1.5f, camera.orthographicSize);
         Assert.Equal(0f, from.transform.localPosition.x);
         Assert.Equal(-840f, to.transform.localPosition.x);
         Assert.Equal(5f, to.transform.localPosition.y);

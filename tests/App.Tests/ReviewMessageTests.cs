@@ -62,8 +62,7 @@ public class ReviewMessageTests
     public void MessagesOpenFromHeaderAndPersonalCentreAndTheBadgeFollowsThePoll()
     {
         using var h = new Harness();
-        h.Run("click Banner/LoginBtn", "type LoginUI/Account 13800000000", "type LoginUI/Password 123456",
-            "toggle LoginUI/AutoLoginBtn true", "click LoginUI/LoginBtn");
+        h.Run(Harness.AutoLoginSeeded);
         string output = h.Run("show Banner", "wait 20", "show Banner", "click Banner/MessageBtn",
             "click MessageList/ScrollView/Grid/MessageItem(Clone)#1", "show", "click Banner/BackBtn", "click Banner/BackBtn", "show Banner",
             "click Buttom/Button1", "click MyselfPanel/MessageBtn", "show");

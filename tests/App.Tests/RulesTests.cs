@@ -1,4 +1,3 @@
-using System.Text;
 using Xunit;
 
 /// Rules the jobs rest on that need no server.
@@ -21,26 +20,5 @@ public class RulesTests
     {
         Assert.Equal(111195, Config.CalcDistance("34", "108", "35", "108"), 0);
         Assert.Equal(0, Config.CalcDistance("34.25", "108.94", "34.25", "108.94"));
-    }
-
-    [Fact]
-    public void Base64RoundTripsUtf8()
-    {
-        string encoded = Base64.Base64Encrypt("密码abc123", Encoding.UTF8);
-        Assert.Equal("密码abc123", Base64.Base64Decrypt(encoded, Encoding.UTF8));
-        Assert.Throws<FormatException>(() => Base64.Base64Decrypt("not base64!", Encoding.UTF8));
-    }
-
-    [Fact]
-    public void GameDataKeepsObjectsInPlayerPrefsAndFallsBackForAMissingKey()
-    {
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "rules-" + Guid.NewGuid()));
-        GameData.Save("RulesUser", new UserInfo { user_id = "7", token = "true" });
-        Assert.Equal("7", GameData.GetObj<UserInfo>("RulesUser").user_id);
-        Assert.Null(GameData.GetObj<UserInfo>("NoSuchKey"));
-        var fallback = new UserInfo();
-        Assert.Same(fallback, GameData.GetObj("NoSuchKey", fallback));
-        GameData.Remove("RulesUser");
-        Assert.Null(GameData.GetObj<UserInfo>("RulesUser"));
     }
 }

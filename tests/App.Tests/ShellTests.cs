@@ -16,13 +16,6 @@ public class ShellTests
     }
 
     [Fact]
-    public void SameVersionDownloadsNothing()
-    {
-        using var h = new Harness();
-        Assert.DoesNotContain("DOWNLOAD:", h.Run("show"));
-    }
-
-    [Fact]
     public void TabsBackAndTheBackKeyNavigate()
     {
         using var h = new Harness();
@@ -30,6 +23,7 @@ public class ShellTests
             "click Buttom/Button2", "key escape", "show Banner");
         Assert.Contains("LoginUI/AutoLoginBtn: toggle=False", output);
         Assert.Equal(2, output.Split("HomePage/SearchInput").Length - 1);
+        Assert.DoesNotContain("DOWNLOAD:", output);
         Assert.Contains("CALL: 4008001234", output);
         Assert.DoesNotContain("Banner/Title", output.Substring(output.IndexOf("CALL:")));
         Assert.DoesNotContain("exception", h.Err);

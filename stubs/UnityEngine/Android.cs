@@ -31,7 +31,6 @@ namespace UnityEngine
                 case "LoginForSina":
                 case "LoginForWeixin": Print("SIGN-IN: " + methodName); break;
                 case "downloadApk": Print("DOWNLOAD: " + all); break;
-                default: Print("NATIVE: " + methodName + " " + all); break;
             }
         }
 

@@ -55,24 +55,13 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool mEnabled = true;
-        public bool enabled
-        {
-            get { return mEnabled; }
-            set
-            {
-                if (mEnabled == value) return;
-                mEnabled = value;
-                if (this is MonoBehaviour mb && go.activeInHierarchy && mb.awoken)
-                    Scene.Call(mb, value ? "OnEnable" : "OnDisable");
-            }
-        }
+        public bool enabled { get; set; } = true;
     }
 
     public class Coroutine
     {
         internal MonoBehaviour owner;
-        internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal object waitFor;
     }
 
@@ -84,10 +73,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get { return true; } }
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     public class MonoBehaviour : Behaviour
     {
@@ -100,8 +86,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = this };
-            co.stack.Push(routine);
+            var co = new Coroutine { owner = this, routine = routine };
             Scene.coroutines.Add(co);
             Scene.Step(co);
             return co;
@@ -125,8 +110,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfValue = true;
         readonly Transform mTransform;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -280,11 +263,7 @@ namespace UnityEngine
                     if (ps.Length == 0) args = new object[0];
                     else if (ps.Length == 1 && (arg == null || ps[0].ParameterType.IsInstanceOfType(arg))) args = new[] { arg };
                     else continue;
-                    try
-                    {
-                        object result = m.Invoke(b, args);
-                        if (result is IEnumerator routine) b.StartCoroutine(routine);
-                    }
+                    try { m.Invoke(b, args); }
                     catch (TargetInvocationException e) { Report(e.InnerException); }
                     return;
                 }
@@ -379,22 +358,14 @@ namespace UnityEngine
             co.waitFor = null;
             try
             {
-                while (co.stack.Count > 0)
+                if (co.routine.MoveNext())
                 {
-                    var top = co.stack.Peek();
-                    if (!top.MoveNext())
-                    {
-                        co.stack.Pop();
-                        continue;
-                    }
-                    object y = top.Current;
-                    if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-                    if (y is WaitForSeconds w) co.waitFor = Time.time + w.seconds;
-                    else co.waitFor = y;
+                    object y = co.routine.Current;
+                    co.waitFor = y is WaitForSeconds w ? Time.time + w.seconds : y;
                     return;
                 }
             }
-            catch (Exception e) { Report(e); co.stack.Clear(); }
+            catch (Exception e) { Report(e); }
             coroutines.Remove(co);
         }
 
@@ -404,7 +375,6 @@ namespace UnityEngine
             {
                 case float due: return Time.time >= due - 1e-4f;
                 case WWW www: return www.isDone;
-                case Coroutine other: return !coroutines.Contains(other);
                 default: return true;
             }
         }

@@ -39,7 +39,7 @@ public class EventDelegate
         foreach (var d in list.ToList())
         {
             try { d.callback(); }
-            catch (Exception e) { Console.Error.WriteLine("exception: " + e); }
+            catch (Exception e) { Scene.Report(e); }
         }
     }
 
@@ -203,8 +203,7 @@ public class UIButtonMessage : MonoBehaviour
 
 public class UIPlayTween : MonoBehaviour
 {
-    internal bool forward;
-    public void Play(bool forward) { this.forward = forward; }
+    public void Play(bool forward) { }
 }
 
 public class UIScrollView : MonoBehaviour

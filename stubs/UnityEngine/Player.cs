@@ -23,7 +23,7 @@ namespace UnityEngine
             string line;
             while (!Application.quitting && (line = input.ReadLine()) != null)
             {
-                if (line.Trim() == "" || line.TrimStart().StartsWith("#")) continue;
+                if (line.Trim() == "") continue;
                 try { Execute(line.Trim()); }
                 catch (Exception e) { Console.Error.WriteLine("player: " + e.Message); }
                 if (!Application.quitting) RunFor(CommandSeconds);

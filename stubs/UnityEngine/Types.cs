@@ -18,7 +18,6 @@ namespace UnityEngine
             t = Math.Max(0f, Math.Min(1f, t));
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
-        public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }
 
     public struct Vector2
@@ -40,8 +39,6 @@ namespace UnityEngine
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
         public static bool operator ==(Rect a, Rect b) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
         public static bool operator !=(Rect a, Rect b) { return !(a == b); }
-        public override bool Equals(object o) { return o is Rect r && r == this; }
-        public override int GetHashCode() { return HashCode.Combine(x, y, width, height); }
     }
 
     [AttributeUsage(AttributeTargets.Class)]

@@ -14,12 +14,11 @@ public class Server
     public readonly Store Store;
     public string BaseUrl { get; }
 
-    public Server(int port, string seedPath = null)
+    public Server(int port)
     {
         BaseUrl = "http://127.0.0.1:" + port + "/XPRO/";
         listener.Prefixes.Add(BaseUrl);
-        seedPath ??= Path.Combine(AppContext.BaseDirectory, "seed.json");
-        Store = new Store(JsonNode.Parse(File.ReadAllText(seedPath)).AsObject(), BaseUrl);
+        Store = new Store(JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json"))).AsObject(), BaseUrl);
     }
 
     /// <summary>A loopback port that is free now.</summary>

@@ -101,6 +101,13 @@ public class Store
     JsonObject Category(string id) { return Find(categories, "category_id", id); }
     JsonObject HappyCategory(string id) { return Find(happyCategories, "category_id", id); }
 
+    /// <summary>The user's orders in the asked trade_status, or all of them when none is asked.</summary>
+    static IEnumerable<JsonObject> OfStatus(List<JsonObject> list, Dictionary<string, string> f)
+    {
+        string status = f.GetValueOrDefault("trade_status");
+        return list.Where(o => S(o, "user_id") == f.GetValueOrDefault("user_id") && (string.IsNullOrEmpty(status) || S(o, "status") == status));
+    }
+
     /// <summary>The user's order with that trade number.</summary>
     JsonObject ByTrade(List<JsonObject> list, string tradeNum, string userId)
     {
@@ -190,8 +197,7 @@ public class Store
             case "appOrderInfo/saveSuccessOrderInfo.do": return PayOrder(f);
             case "appUserShopsCode/saveUserShopsCode.do": return SendUserCode(f);
             case "appOrderInfo/findOrderInfoByTradeStatus.do":
-                return Success(Array(orders.Where(o => S(o, "user_id") == F("user_id") && (string.IsNullOrEmpty(F("trade_status")) || S(o, "status") == F("trade_status")))
-                    .Select(OrderListJson)));
+                return Success(Array(OfStatus(orders, f).Select(OrderListJson)));
             case "appOrderInfo/findOrderInfoByOrderId.do":
                 return Find(orders, "order_id", F("order_id")) is JsonObject order ? Success(OrderJson(order)) : Result("error");
             case "appOrderInfo/userRefundAudit.do": return Refund(orders, f);
@@ -230,8 +236,7 @@ public class Store
             case "appHappyOrderInfo/saveHappyOrderInfo.do": return SubmitHappyOrder(f);
             case "appHappyOrderInfo/saveSuccessHappyOrderInfo.do": return PayHappyOrder(f);
             case "appHappyOrderInfo/findHappyOrderInfoByUserId.do":
-                return Success(Array(happyOrders.Where(o => S(o, "user_id") == F("user_id") && (string.IsNullOrEmpty(F("trade_status")) || S(o, "status") == F("trade_status")))
-                    .Select(HappyOrderListJson)));
+                return Success(Array(OfStatus(happyOrders, f).Select(HappyOrderListJson)));
             case "appHappyOrderInfo/findOrderInfoByOrderId.do":
                 return Find(happyOrders, "order_comm_id", F("order_id")) is JsonObject happy ? Success(HappyOrderJson(happy)) : Result("error");
             case "appHappyOrderInfo/userRefundAudit.do": return Refund(happyOrders, f);

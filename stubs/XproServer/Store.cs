@@ -101,13 +101,6 @@ public class Store
     JsonObject Category(string id) { return Find(categories, "category_id", id); }
     JsonObject HappyCategory(string id) { return Find(happyCategories, "category_id", id); }
 
-    /// <summary>The user's orders in the asked trade_status, or all of them when none is asked.</summary>
-    static IEnumerable<JsonObject> OfStatus(List<JsonObject> list, Dictionary<string, string> f)
-    {
-        string status = f.GetValueOrDefault("trade_status");
-        return list.Where(o => S(o, "user_id") == f.GetValueOrDefault("user_id") && (string.IsNullOrEmpty(status) || S(o, "status") == status));
-    }
-
     /// <summary>The user's order with that trade number.</summary>
     JsonObject ByTrade(List<JsonObject> list, string tradeNum, string userId)
     {
@@ -142,6 +135,8 @@ public class Store
     public JsonObject Handle(string path, Dictionary<string, string> f, Dictionary<string, byte[]> files)
     {
         string F(string k) => f.GetValueOrDefault(k);
+        IEnumerable<JsonObject> OfStatus(List<JsonObject> list) =>
+            list.Where(o => S(o, "user_id") == F("user_id") && (string.IsNullOrEmpty(F("trade_status")) || S(o, "status") == F("trade_status")));
         switch (path)
         {
             case "appUserCode/saveUserCode.do": return IssueCode(F("phone"));
@@ -197,7 +192,7 @@ public class Store
             case "appOrderInfo/saveSuccessOrderInfo.do": return PayOrder(f);
             case "appUserShopsCode/saveUserShopsCode.do": return SendUserCode(f);
             case "appOrderInfo/findOrderInfoByTradeStatus.do":
-                return Success(Array(OfStatus(orders, f).Select(OrderListJson)));
+                return Success(Array(OfStatus(orders).Select(OrderListJson)));
             case "appOrderInfo/findOrderInfoByOrderId.do":
                 return Find(orders, "order_id", F("order_id")) is JsonObject order ? Success(OrderJson(order)) : Result("error");
             case "appOrderInfo/userRefundAudit.do": return Refund(orders, f);
@@ -236,7 +231,7 @@ public class Store
             case "appHappyOrderInfo/saveHappyOrderInfo.do": return SubmitHappyOrder(f);
             case "appHappyOrderInfo/saveSuccessHappyOrderInfo.do": return PayHappyOrder(f);
             case "appHappyOrderInfo/findHappyOrderInfoByUserId.do":
-                return Success(Array(OfStatus(happyOrders, f).Select(HappyOrderListJson)));
+                return Success(Array(OfStatus(happyOrders).Select(HappyOrderListJson)));
             case "appHappyOrderInfo/findOrderInfoByOrderId.do":
                 return Find(happyOrders, "order_comm_id", F("order_id")) is JsonObject happy ? Success(HappyOrderJson(happy)) : Result("error");
             case "appHappyOrderInfo/userRefundAudit.do": return Refund(happyOrders, f);

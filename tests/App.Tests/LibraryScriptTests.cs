@@ -1,7 +1,8 @@
+using System.Diagnostics;
 using UnityEngine;
 using Xunit;
 
-/// Jobs 33-36 and 38: the Umeng manager and sample, ButtonManager, UIViewport, AnimUtils.
+/// Jobs 33-38: the Umeng manager and sample, ButtonManager, UIViewport, the iOS bridge, AnimUtils.
 public class LibraryScriptTests
 {
     [Fact]
@@ -63,5 +64,26 @@ public class LibraryScriptTests
         Assert.Equal(0f, from.transform.localPosition.x);
         Assert.Equal(-840f, to.transform.localPosition.x);
         Assert.Equal(5f, to.transform.localPosition.y);
+    }
+
+    [Fact]
+    public void IosBridgeReachesTheNativeSideFromTheExample()
+    {
+        var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "ActionScript.dll") + "\"")
+        {
+            RedirectStandardOutput = true, StandardOutputEncoding = System.Text.Encoding.UTF8,
+        };
+        using var process = Process.Start(info);
+        string[] lines = process.StandardOutput.ReadToEnd().Split('\n', StringSplitOptions.RemoveEmptyEntries);
+        process.WaitForExit();
+        Assert.Equal(new[]
+        {
+            "CAMERA: TakePhoto 2 EvaluatedDetail", "CAMERA: TakeHeadPhoto", "DELETE-PHOTOS",
+            "MAP: 阳光托管中心 咸宁西路28号 0.4km 34.2501 108.9860 西安交通大学 34.2469 108.9837",
+            "TOAST: 提交订单成功！", "CALL: 4008001234", "PAY: payAlipay 蓝牙耳机 蓝牙耳机 29 unpaid",
+            "PAY: payWechat 托管服务 托管服务 800 unpaid", "SIGN-IN: LoginForQQ", "SIGN-IN: LoginForSina",
+            "SIGN-IN: LoginForWeiXin",
+        }, lines);
+        Assert.Equal(0, process.ExitCode);
     }
 }

@@ -159,6 +159,7 @@ public class AddNewAddressUI : MonoBehaviour
 				{
 					cityId = c.city_id;
 					cityObj.transform.FindChild("Label").GetComponent<UILabel>().text = c.city_name;
+					cityCategory.value = c.city_name;
 				}
 				cityCategory.AddItem(c.city_name);
 				i ++;
@@ -208,6 +209,7 @@ public class AddNewAddressUI : MonoBehaviour
 				if (i == 0)
 				{
 					areaObj.transform.FindChild("Label").GetComponent<UILabel>().text = a.area_name;
+					areaCategory.value = a.area_name;
 				}
 				areaCategory.AddItem(a.area_name);
 				i ++;
@@ -231,7 +233,7 @@ public class AddNewAddressUI : MonoBehaviour
 		rm.re_address = transform.FindChild("Address").FindChild("Input").GetComponent<UIInput>().value;
 		rm.re_province_id = GetProvinceIdByName(transform.FindChild("Address").FindChild("ProvinceList").GetChild(0).GetComponent<UIPopupList>().value);
 		rm.re_city_id = GetCityIdByName(transform.FindChild("Address").FindChild("CityList").GetChild(0).GetComponent<UIPopupList>().value);
-		rm.re_area_id = GetAreaIdByName(transform.FindChild("Address").FindChild("AreaList").GetChild(0).GetComponent<UIPopupList>().value);
+		rm.re_area_id = GetAreaIdByName(transform.FindChild("Address").FindChild("AreaList").GetChild(0).GetComponent<UIPopupList>().value, rm.re_city_id);
 		
 		CompontFactory.httpPost.HttpAddReceiving(rm, this.gameObject);
 	}
@@ -264,11 +266,11 @@ public class AddNewAddressUI : MonoBehaviour
 		return "";
 	}
 	
-	private string GetAreaIdByName(string name)
+	private string GetAreaIdByName(string name, string cityId)
 	{
 		foreach(AreaListModel a in Config.addressModel.areaList)
 		{
-			if(a.area_name.Equals(name))
+			if(a.area_name.Equals(name) && a.area_city_id.Equals(cityId))
 			{
 				return a.area_id;
 			}

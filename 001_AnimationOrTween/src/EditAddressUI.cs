@@ -133,7 +133,7 @@ public class EditAddressUI : MonoBehaviour {
             {
                 cityCategory.AddItem(model.city_name);
             }
-            if (model.city_name.Equals(receivingModel.city))
+            if (receivingModel.re_province_id.Equals(model.city_province_id) && model.city_name.Equals(receivingModel.city))
             {
                 cityCategory.value = model.city_name;
                 cityObj.transform.GetChild(1).GetComponent<UILabel>().text = model.city_name;
@@ -146,7 +146,7 @@ public class EditAddressUI : MonoBehaviour {
             {
                 areaCategory.AddItem(model.area_name);
             }
-            if (model.area_name.Equals(receivingModel.area))
+            if (receivingModel.re_city_id.Equals(model.area_city_id) && model.area_name.Equals(receivingModel.area))
             {
                 areaCategory.value = model.area_name;
                 areaObj.transform.GetChild(1).GetComponent<UILabel>().text = model.area_name;
@@ -187,6 +187,8 @@ public class EditAddressUI : MonoBehaviour {
                     {
                         cityId = model.city_id;
                         cityObj.transform.FindChild("Label").GetComponent<UILabel>().text = model.city_name;
+                        receivingModel.re_city_id = cityId;
+                        receivingModel.city = model.city_name;
                     }
                     cityCategory.AddItem(model.city_name);
                     i++;
@@ -202,6 +204,8 @@ public class EditAddressUI : MonoBehaviour {
                     if (j == 0)
                     {
                         areaObj.transform.FindChild("Label").GetComponent<UILabel>().text = model.area_name;
+                        receivingModel.re_area_id = model.area_id;
+                        receivingModel.area = model.area_name;
                     }
                     areaCategory.AddItem(model.area_name);
                     j++;
@@ -240,6 +244,8 @@ public class EditAddressUI : MonoBehaviour {
                     if (i == 0)
                     {
                         areaObj.transform.FindChild("Label").GetComponent<UILabel>().text = model.area_name;
+                        receivingModel.re_area_id = model.area_id;
+                        receivingModel.area = model.area_name;
                     }
                     areaCategory.AddItem(model.area_name);
                     i++;
@@ -259,7 +265,7 @@ public class EditAddressUI : MonoBehaviour {
             string areaName = areaCategory.value;
             foreach (AreaListModel model in Config.addressModel.areaList)
             {
-                if (model.area_name.Equals(areaName))
+                if (model.area_name.Equals(areaName) && model.area_city_id.Equals(receivingModel.re_city_id))
                 {
                     receivingModel.area = model.area_name;
                     receivingModel.re_area_id = model.area_id;

@@ -28,11 +28,14 @@ public class GuanlianListEvent : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Unlike the other list events, this one pushes nothing onto Config.uiObjStack and does not
-	/// clear old grid items before adding new ones.
+	/// Unlike the other list events, this one pushes nothing onto Config.uiObjStack. Old grid items
+	/// are cleared before the new ones are added.
 	/// </summary>
 	public void ExecuteAnim(int pagecount, int totalpages, List<ProductInfoListModel> productInfoList){
 		if (Config.isClick) {
+			for (int i = 0; i < productGrid.transform.childCount; i++) {
+				Destroy (productGrid.transform.GetChild (i).gameObject);
+			}
 			ShowProductList (productInfoList);
 			RightToLeftDragAnim (productListUI, Config.curUIObj);
 			productListUI.GetComponent<ProductListUI> ().SetParams (pagecount, totalpages, 0, transform.GetChild (0).GetComponent<UILabel> ().text);

@@ -25,8 +25,8 @@ public class QueryEvent : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Unlike GuanlianListEvent, this clears the grid before filling it and pushes the current
-	/// screen onto the stack.
+	/// Unlike GuanlianListEvent, this pushes the current screen onto the stack. Both clear the grid
+	/// before filling it.
 	/// </summary>
 	public void ExecuteAnim(int pagecount, int totalpages, List<ProductInfoListModel> productInfoList){
 		if (Config.isClick) {

@@ -534,11 +534,14 @@ public class Store
         a["re_area_id"] = f.GetValueOrDefault("area_id") ?? "";
     }
 
+    /// <summary>The fields are filled and the area lies in the city, the city in the province.</summary>
     bool AddressComplete(Dictionary<string, string> f)
     {
+        var area = Find(areas, "area_id", f.GetValueOrDefault("area_id"));
+        var city = Find(cities, "city_id", f.GetValueOrDefault("city_id"));
         return new[] { "user_name", "phone", "address" }.All(k => !string.IsNullOrEmpty(f.GetValueOrDefault(k)))
-            && Find(areas, "area_id", f.GetValueOrDefault("area_id")) != null && Find(cities, "city_id", f.GetValueOrDefault("city_id")) != null
-            && Find(provinces, "province_id", f.GetValueOrDefault("province_id")) != null;
+            && area != null && city != null && S(area, "area_city_id") == S(city, "city_id")
+            && Find(provinces, "province_id", f.GetValueOrDefault("province_id")) != null && S(city, "city_province_id") == f["province_id"];
     }
 
     JsonObject SaveAddress(Dictionary<string, string> f)

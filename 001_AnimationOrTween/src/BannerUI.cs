@@ -34,23 +34,28 @@ public class BannerUI : MonoBehaviour
     {
         Umeng.Analytics.StartWithAppKeyAndChannelId("YOUR_UMENG_APP_KEY", "RenveVik");
 
-        //获取版本号    ***该方式调用Android方法***
-        AndroidJavaClass unityPlayer_vs = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity_vs = unityPlayer_vs.GetStatic<AndroidJavaObject>("currentActivity");
-        Config.versionName = currentActivity_vs.Call<string>("getVersion");
+        // The Java bridge exists only on Android; elsewhere Start goes on to the version check and
+        // the login.
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            //获取版本号    ***该方式调用Android方法***
+            AndroidJavaClass unityPlayer_vs = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject currentActivity_vs = unityPlayer_vs.GetStatic<AndroidJavaObject>("currentActivity");
+            Config.versionName = currentActivity_vs.Call<string>("getVersion");
 
 
-        //查看QQ是否安装
-        AndroidJavaClass unityPlayerQQ = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivityQQ = unityPlayerQQ.GetStatic<AndroidJavaObject>("currentActivity");
-        Config.isShowQQ = currentActivityQQ.Call<bool>("isApkInstalled", "com.tencent.mobileqq");
+            //查看QQ是否安装
+            AndroidJavaClass unityPlayerQQ = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject currentActivityQQ = unityPlayerQQ.GetStatic<AndroidJavaObject>("currentActivity");
+            Config.isShowQQ = currentActivityQQ.Call<bool>("isApkInstalled", "com.tencent.mobileqq");
 
 
-        //查看微信是否安装
-        AndroidJavaClass unityPlayerWX = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivityWX = unityPlayerWX.GetStatic<AndroidJavaObject>("currentActivity");
-        Config.isShowWeiXin = currentActivityWX.Call<bool>("isApkInstalled", "com.tencent.mm");
-        AndroidPluginHide();
+            //查看微信是否安装
+            AndroidJavaClass unityPlayerWX = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject currentActivityWX = unityPlayerWX.GetStatic<AndroidJavaObject>("currentActivity");
+            Config.isShowWeiXin = currentActivityWX.Call<bool>("isApkInstalled", "com.tencent.mm");
+            AndroidPluginHide();
+        }
 
         CompontFactory.httpPost.HttpGetNewVersion("11111", this.gameObject);
 
@@ -99,7 +104,9 @@ public class BannerUI : MonoBehaviour
                             case UIMode.MyEvaluated:
                             case UIMode.MyHongBao:
                             case UIMode.OnePay:
+                            case UIMode.MyOnePayOrder:
                             case UIMode.OnePayDetail:
+                            case UIMode.MyIntegral:
                             case UIMode.AddressManager:
                                 isDestory = true;
                                 break;
@@ -656,6 +663,10 @@ public class BannerUI : MonoBehaviour
                         _gridItemList[i].transform.GetChild(0).GetComponent<UILabel>().text = Config.findSchoolNameList[i];
                         _gridItemList[i].GetComponent<UIDragScrollView>().scrollView = queryList.GetComponent<UIScrollView>();
                         _gridItemList[i].SetActive(true);
+                    }
+                    else
+                    {
+                        _gridItemList[i].SetActive(false);
                     }
                 }
             }

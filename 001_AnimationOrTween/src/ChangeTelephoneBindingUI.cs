@@ -105,7 +105,7 @@ public class ChangeTelephoneBindingUI : MonoBehaviour {
                 {
                     CompontFactory.httpPost.ToastHint(Location.TelephoneMatch);
                 }
-                else if (!code.Equals(Config.code) || string.Empty.Equals(code))
+                else if (!code.Equals(Config.code) || !telephone.Equals(Config.codePhone) || string.Empty.Equals(code))
                 {
                     CompontFactory.httpPost.ToastHint(Location.VerificationCodeText);
                 }

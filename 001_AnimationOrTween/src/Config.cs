@@ -25,6 +25,10 @@ public class Config : MonoBehaviour {
     public static bool isClick = true;
     //手机验证码
     public static string code = string.Empty;
+    /// <summary>
+    /// The phone that Config.code was sent to.
+    /// </summary>
+    public static string codePhone = string.Empty;
     //当前用户定位所在学校列表
     public static List<string> findSchoolNameList = new List<string>();
 

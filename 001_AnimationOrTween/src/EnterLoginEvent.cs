@@ -45,7 +45,7 @@ public class EnterLoginEvent : MonoBehaviour {
 		// Only the home page has a query list, which has to slide out with it or it would stay on
 		// screen.
 		if (toObj.GetComponent<HomePageUI> () != null) {
-			TweenPosition.Begin (toObj.GetComponent<HomePageUI> ().queryList, 0.5f, new Vector3 (-840, toObj.GetComponent<HomePageUI> ().queryList.transform.localPosition.y, toObj.GetComponent<HomePageUI> ().queryList.transform.localPosition.z));
+			TweenPosition.Begin (toObj.GetComponent<HomePageUI> ().queryList, Config.animSpeed, new Vector3 (-840, toObj.GetComponent<HomePageUI> ().queryList.transform.localPosition.y, toObj.GetComponent<HomePageUI> ().queryList.transform.localPosition.z));
 		}
 
 		// Both the lock release and the hiding wait for the tween to finish; hiding earlier would

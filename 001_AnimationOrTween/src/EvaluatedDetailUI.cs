@@ -355,7 +355,7 @@ public class EvaluatedDetailUI : MonoBehaviour {
         WWW www = new WWW(path);
         yield return www;
 
-        if (www.isDone)
+        if (www.error == null)
         {
             texture.mainTexture = www.texture;
         }

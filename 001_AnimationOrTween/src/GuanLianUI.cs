@@ -223,6 +223,7 @@ public class GuanLianUI : MonoBehaviour
         {
             texture.mainTexture = www.texture;
         }
+        www.Dispose();
     }
 
     //从右往左移动动画

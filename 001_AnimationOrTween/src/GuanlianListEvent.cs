@@ -114,5 +114,6 @@ public class GuanlianListEvent : MonoBehaviour {
 		if (www.isDone) {
 			texture.mainTexture = www.texture;
 		}
+		www.Dispose();
 	}
 }

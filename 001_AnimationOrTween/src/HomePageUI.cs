@@ -98,6 +98,7 @@ public class HomePageUI : MonoBehaviour
         // Resetting the timer here makes the first banner swap wait a full 5 seconds after the
         // screen reappears.
         sliderTime = Time.time;
+        isStartSlider = sliderImgs != null && Array.IndexOf(sliderImgs, null) < 0;
         Config.curUIMode = UIMode.HomePage;
         Config.curUIObj = gameObject;
         queryList.SetActive(false);
@@ -111,7 +112,8 @@ public class HomePageUI : MonoBehaviour
     }
     void OnDisable()
     {
-        // Stops the carousel while hidden and returns the search callback to suggestion mode.
+        // Stops the carousel while hidden (OnEnable starts it again) and returns the search
+        // callback to suggestion mode.
         isStartSlider = false;
         isSearchBtn = false;
     }
@@ -241,7 +243,7 @@ public class HomePageUI : MonoBehaviour
             if (Config.findSchoolNameList.Count > 0)
             {
                 // Existing rows are reused first, and new rows are created only for results beyond
-                // the pool. Surplus rows from a longer earlier result are not hidden here.
+                // the pool. Surplus rows from a longer earlier result are hidden.
                 if (_gridItemList.Count >= Config.findSchoolNameList.Count)
                 {
                     for (int i = 0; i < _gridItemList.Count; i++)
@@ -252,6 +254,10 @@ public class HomePageUI : MonoBehaviour
                             
                             _gridItemList[i].GetComponent<UIDragScrollView>().scrollView = queryList.GetComponent<UIScrollView>();
                             _gridItemList[i].SetActive(true);
+                        }
+                        else
+                        {
+                            _gridItemList[i].SetActive(false);
                         }
                     }
                 }
@@ -432,7 +438,8 @@ public class HomePageUI : MonoBehaviour
         // The array has one entry per slide, so each texture lands at the same index as its slide
         // and the display order stays fixed.
         sliderImgs = new Texture2D[sliderImgList.Count];
-        StartCoroutine(DownloadImge(sliderImgList));
+        // Runs on HttpPost, which stays active, so leaving the home page does not halt it.
+        CompontFactory.httpPost.StartCoroutine(DownloadImge(sliderImgList));
     }
     /// <summary>
     /// 下载图片
@@ -449,15 +456,19 @@ public class HomePageUI : MonoBehaviour
                 System.IO.Directory.CreateDirectory(Application.persistentDataPath);
             }
             // A slide flagged "1" is always downloaded again and overwrites its cached file; the
-            // server is then told through HttpEditSlidesImgsBySlideId.
+            // server is then told through HttpEditSlidesImgsBySlideId. A failed download is neither
+            // cached nor reported.
             if (sliderImgList[i].slide_Isnew.Equals("1"))
             {
                 WWW www = new WWW(sliderImgList[i].slide_img);
                 yield return www;
                 Texture2D image = www.texture;
-                byte[] bytes = image.EncodeToPNG();
-                System.IO.File.WriteAllBytes(filePath, bytes);
-                CompontFactory.httpPost.HttpEditSlidesImgsBySlideId(sliderImgList[i].slide_id);
+                if (www.error == null)
+                {
+                    byte[] bytes = image.EncodeToPNG();
+                    System.IO.File.WriteAllBytes(filePath, bytes);
+                    CompontFactory.httpPost.HttpEditSlidesImgsBySlideId(sliderImgList[i].slide_id);
+                }
                 sliderImgs[i] = image;
             }
             else
@@ -474,9 +485,12 @@ public class HomePageUI : MonoBehaviour
                     WWW www = new WWW(sliderImgList[i].slide_img);
                     yield return www;
                     Texture2D image = www.texture;
-                    byte[] bytes = image.EncodeToPNG();
-                    System.IO.File.WriteAllBytes(filePath, bytes);
-                    CompontFactory.httpPost.HttpEditSlidesImgsBySlideId(sliderImgList[i].slide_id);
+                    if (www.error == null)
+                    {
+                        byte[] bytes = image.EncodeToPNG();
+                        System.IO.File.WriteAllBytes(filePath, bytes);
+                        CompontFactory.httpPost.HttpEditSlidesImgsBySlideId(sliderImgList[i].slide_id);
+                    }
                     sliderImgs[i] = image;
                 }
             }
@@ -487,7 +501,7 @@ public class HomePageUI : MonoBehaviour
     }
     private void AnimSlider()
     {
-        if (isStartSlider && Time.time - sliderTime > 5)
+        if (isStartSlider && sliderImgs.Length > 0 && Time.time - sliderTime > 5)
         {
             // sliderIndex only grows, so it is wrapped here. With 3 images the pairs shown run
             // (0,1), (1,2), (2,0), then back to (0,1).

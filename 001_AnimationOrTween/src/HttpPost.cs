@@ -1107,6 +1107,7 @@ public class HttpPost : MonoBehaviour
             jsonText = www.text;
             Debug.Log("request result :" + www.text);
         }
+        www.Dispose();
 
         if (!string.Empty.Equals(jsonText))
         {
@@ -1147,6 +1148,7 @@ public class HttpPost : MonoBehaviour
                     if (data["result"].Equals("success"))
                     {
                         Config.code = data["code"].ToString();
+                        Config.codePhone = postData["phone"];
                         Debug.Log("code==> " + Config.code);
                     }
                     else
@@ -2485,7 +2487,10 @@ public class HttpPost : MonoBehaviour
 
                     break;
                 case EventModule.CancelOrder:
-                    gameObject.GetComponent<MyOrderUI>().RemoveOneOrder();
+                    if (data["result"].Equals("success"))
+                    {
+                        gameObject.GetComponent<MyOrderUI>().RemoveOneOrder();
+                    }
                     break;
                 default: break;
             }

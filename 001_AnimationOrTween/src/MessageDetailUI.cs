@@ -96,5 +96,6 @@ public class MessageDetailUI : MonoBehaviour
 		if (www.isDone) {
 			texture.mainTexture = www.texture;
 		}
+		www.Dispose();
 	}
 }

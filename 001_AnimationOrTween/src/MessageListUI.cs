@@ -70,9 +70,10 @@ public class MessageListUI : MonoBehaviour
 	{
 		WWW www = new WWW (url);
 		yield return www;
-		if (www.isDone) {
+		if (www.error == null) {
 			texture.mainTexture = www.texture;
 		}
+		www.Dispose();
 	}
 
 	//根据自身子物体个数遍历删除

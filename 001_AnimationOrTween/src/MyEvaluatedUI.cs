@@ -96,6 +96,7 @@ public class MyEvaluatedUI : MonoBehaviour
 			// Remembers which form asked for the photo, so WaitSaveImage adds the image to that
 			// form.
 			itemSubmitObj = button.transform.parent.parent.parent.gameObject;
+			imageIndex = FormImages(button.transform.parent).Count;
 			AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject> ("currentActivity");
 			// Sends the next photo index and this object's name to the Android activity. The image
@@ -107,22 +108,23 @@ public class MyEvaluatedUI : MonoBehaviour
 			if(UISpritsInSceneList.Contains(deleteImage)) {
 				UISpritsInSceneList.Remove(deleteImage);
 			}
+			itemSubmitObj = deleteImage.transform.parent.parent.parent.gameObject;
+			List<GameObject> formImages = FormImages(deleteImage.transform.parent);
 			//有删除操作就从画面中重新刷新UIImageItem
-			for(int i=0;i<this.UISpritsInSceneList.Count;i++) {
-				// Lays the remaining photos out again from the left in 116-unit steps, e.g. the
-				// second photo sits at x = -215.07.
-				UISpritsInSceneList[i].transform.localPosition = new Vector3(-331.07f + 116 * i, -305.8f, 0);
+			for(int i=0;i<formImages.Count;i++) {
+				// Lays the form's remaining photos out again from the left in 116-unit steps, e.g.
+				// the second photo sits at x = -215.07.
+				formImages[i].transform.localPosition = new Vector3(-331.07f + 116 * i, -305.8f, 0);
 			}
 			//小于5项时重新添加上传按钮
-			if(UISpritsInSceneList.Count < 5) {
+			if(formImages.Count < 5) {
 				// The add button moves to the first free slot and shows again, since fewer than
 				// five photos remain.
-				itemSubmitObj.transform.FindChild("Tween").FindChild("DaiPingJia").FindChild("AddImageBtn").transform.localPosition = new Vector3(-331.07f + 116 * UISpritsInSceneList.Count, -305.8f, 0);
+				itemSubmitObj.transform.FindChild("Tween").FindChild("DaiPingJia").FindChild("AddImageBtn").transform.localPosition = new Vector3(-331.07f + 116 * formImages.Count, -305.8f, 0);
 				itemSubmitObj.transform.FindChild("Tween").FindChild("DaiPingJia").FindChild("AddImageBtn").gameObject.SetActive(true);
 			}
-			// imageIndex goes down with each delete so it keeps matching the number of photos, and
-			// the next photo goes into the freed slot.
-			imageIndex --;
+			// imageIndex follows the form's photo count, so the next photo goes into the freed slot.
+			imageIndex = formImages.Count;
 			Destroy(deleteImage);
 			break;
 		case "MyEvaluatedSubmitBtn":
@@ -146,9 +148,11 @@ public class MyEvaluatedUI : MonoBehaviour
 			submitEvaluationModel.service_mark = button.transform.parent.FindChild("ScoreTitle").FindChild("FuwuTitle").FindChild("Star").GetComponent<UISprite>().spriteName.Replace("ic_star", string.Empty);
 			submitEvaluationModel.food_mark = button.transform.parent.FindChild("ScoreTitle").FindChild("HuoshiTitle").FindChild("Star").GetComponent<UISprite>().spriteName.Replace("ic_star", string.Empty);
 			submitEvaluationModel.coach_mark = button.transform.parent.FindChild("ScoreTitle").FindChild("FuDaoTitle").FindChild("Star").GetComponent<UISprite>().spriteName.Replace("ic_star", string.Empty);
-			// Photos go into img1 to img5 in on-screen order. Any more than five are not sent.
-			for (int i = 0; i < UISpritsInSceneList.Count; i++) {
-				Texture2D texture = (Texture2D)UISpritsInSceneList[i].GetComponent<UITexture>().mainTexture;
+			// The form's photos go into img1 to img5 in on-screen order. Any more than five are not
+			// sent.
+			List<GameObject> submitImages = FormImages(button.transform.parent);
+			for (int i = 0; i < submitImages.Count; i++) {
+				Texture2D texture = (Texture2D)submitImages[i].GetComponent<UITexture>().mainTexture;
 				switch(i) {
 				case 0:
 					submitEvaluationModel.img1 = texture.EncodeToJPG();
@@ -325,6 +329,14 @@ public class MyEvaluatedUI : MonoBehaviour
 		return new EvaluationListModel();
 	}
 
+	/// <summary>
+	/// The photos added to the form whose DaiPingJia object is given, in the order they were added.
+	/// </summary>
+	List<GameObject> FormImages (Transform daiPingJia)
+	{
+		return UISpritsInSceneList.FindAll (image => image.transform.parent == daiPingJia);
+	}
+
 	//图片url转成texture
 	IEnumerator LoadImage (string url, UITexture texture)
 	{
@@ -341,6 +353,7 @@ public class MyEvaluatedUI : MonoBehaviour
 			GameObject obj = table.transform.GetChild (i).gameObject;
 			Destroy (obj);
 		}
+		UISpritsInSceneList.Clear ();
 		//清除所有没用到的资源
 		Resources.UnloadUnusedAssets ();
 		//垃圾自动回收

@@ -48,7 +48,7 @@ public class MyHongBaoUI : MonoBehaviour
 		//设置已使用红包
 		transform.FindChild ("HongbaoShow").FindChild ("ShowBg").FindChild ("Item2").FindChild ("Value").GetComponent<UILabel> ().text = "￥" + redDic ["3"];
 		//设置可用红包
-		transform.FindChild ("HongbaoShow").FindChild ("ShowBg").FindChild ("Item3").FindChild ("Value").GetComponent<UILabel> ().text =  "￥" + (int.Parse(redDic ["1"]) + int.Parse(redDic ["2"]) + int.Parse(redDic ["3"])).ToString();
+		transform.FindChild ("HongbaoShow").FindChild ("ShowBg").FindChild ("Item3").FindChild ("Value").GetComponent<UILabel> ().text =  "￥" + (int.Parse(redDic ["1"]) + int.Parse(redDic ["2"]) - int.Parse(redDic ["3"])).ToString();
 		int num = hongBaoModelList.Count;
 		for (int i = 0; i < hongBaoModelList.Count; i++) {
 			//使用NGUITools所提供的流程专门为UI的预制prefab添加子对像方法 

@@ -326,9 +326,9 @@ public class MyOnePayOrderUI : MonoBehaviour
     {
         WWW www = new WWW(url);
         yield return www;
-        // isDone is true after the yield even when the download failed, so the texture is assigned
-        // from whatever the request returned.
-        if (www.isDone)
+        // isDone is true after the yield even when the download failed, so the error decides
+        // whether the texture is assigned.
+        if (www.error == null)
         {
             texture.mainTexture = www.texture;
         }

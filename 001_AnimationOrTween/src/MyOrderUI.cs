@@ -360,12 +360,12 @@ public class MyOrderUI : MonoBehaviour
     {
         WWW www = new WWW(url);
         yield return www;
-        // Always true after yielding on the request, so a failed download still assigns its
-        // texture.
-        if (www.isDone)
+        // A failed download leaves the icon as it was.
+        if (www.error == null)
         {
             texture.mainTexture = www.texture;
         }
+        www.Dispose();
     }
 
     public void RemoveOrderListItem()

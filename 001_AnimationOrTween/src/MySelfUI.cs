@@ -198,13 +198,14 @@ public class MySelfUI : MonoBehaviour
 
         WWW www = new WWW(path);
         yield return www;
-        if (www.isDone)
+        if (www.error == null)
         {
-            texture.mainTexture = www.texture;
+            Texture2D head = www.texture;
+            texture.mainTexture = head;
 
             // The loaded picture is encoded as JPG and uploaded, so the server copy comes from the
             // file on disk.
-            CompontFactory.httpPost.HttpEditHead(Config.curUserInfo.user_id, www.texture.EncodeToJPG(), gameObject);
+            CompontFactory.httpPost.HttpEditHead(Config.curUserInfo.user_id, head.EncodeToJPG(), gameObject);
         }
     }
 

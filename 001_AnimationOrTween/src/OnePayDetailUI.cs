@@ -277,7 +277,7 @@ public class OnePayDetailUI : MonoBehaviour
         {
             WWW www = new WWW(url);
             yield return www;
-            if (www.isDone)
+            if (www.error == null)
             {
                 texture.mainTexture = www.texture;
             }

@@ -208,5 +208,6 @@ public class OnePayOrderDetailShiti : MonoBehaviour
         {
             texture.mainTexture = www.texture;
         }
+        www.Dispose();
     }
 }

@@ -210,9 +210,10 @@ public class OnePayOrderDetailXuni : MonoBehaviour
     {
         WWW www = new WWW(url);
         yield return www;
-        if (www.isDone)
+        if (www.error == null)
         {
             texture.mainTexture = www.texture;
         }
+        www.Dispose();
     }
 }

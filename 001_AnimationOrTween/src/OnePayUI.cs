@@ -168,10 +168,11 @@ public class OnePayUI : MonoBehaviour
     {
         WWW www = new WWW(url);
         yield return www;
-        if (www.isDone)
+        if (www.error == null)
         {
             texture.mainTexture = www.texture;
         }
+        www.Dispose();
     }
 
     public void RemoveListItem()

@@ -93,7 +93,12 @@ public class OrderDetailUI : MonoBehaviour
 
         int i = 0;
         // A null badge list simply means no badges are drawn. Badges from earlier refreshes are
-        // not removed here.
+        // removed first.
+        Transform features = transform.FindChild("Product").FindChild("Feature");
+        for (int j = 0; j < features.childCount; j++)
+        {
+            Destroy(features.GetChild(j).gameObject);
+        }
         if (orderInfo.badgeModelList != null)
         {
             foreach (BadgeModel badgeModel in orderInfo.badgeModelList)
@@ -207,5 +212,6 @@ public class OrderDetailUI : MonoBehaviour
         {
             texture.mainTexture = www.texture;
         }
+        www.Dispose();
     }
 }

@@ -161,5 +161,6 @@ public class PaySuccessUI : MonoBehaviour
 		{
 			texture.mainTexture = imageWWW.texture;
 		}
+		imageWWW.Dispose();
 	}
 }

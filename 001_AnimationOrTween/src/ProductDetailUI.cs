@@ -279,11 +279,12 @@ public class ProductDetailUI : MonoBehaviour {
 		float offsetHeight = 1;
 
 		// Label height grows with text length, at 25 characters per 60-unit line. For example, 100
-		// characters give 4 × 60 = 240, and anything under 25 characters gets one line.
+		// characters give 4 × 60 = 240, 26 characters two lines, and anything under 25 characters
+		// gets one line.
 		if (productInfo.shops_intro.Length < 25) {
 			offsetHeight = 1;
 		} else {
-			offsetHeight = productInfo.shops_intro.Length / 25.0f;
+			offsetHeight = (float)System.Math.Ceiling(productInfo.shops_intro.Length / 25.0f);
 		}
 
 		introduction.GetComponent<UILabel> ().SetDimensions (800, (int)(offsetHeight * 60.0f));

@@ -35,11 +35,12 @@ public class ProductListUI : MonoBehaviour {
 		isFirst = true;
 		Config.curUIMode = UIMode.ProductList;
 		Config.curUIObj = this.gameObject;
-		// The handler is added every time the list is enabled.
+		// The handler is added every time the list is enabled and removed when it is disabled.
 		transform.FindChild ("ListScrollView").GetComponent<UIScrollView> ().onStoppedMoving += onStoppedMoving;
 	}
 
 	void OnDisable() {
+		transform.FindChild ("ListScrollView").GetComponent<UIScrollView> ().onStoppedMoving -= onStoppedMoving;
 		HideLoading ();
 	}
 
@@ -68,13 +69,13 @@ public class ProductListUI : MonoBehaviour {
 			if (offsetY < -5.0f) {
 				if (System.Math.Round (offsetY) == ((pagecount - 1) * -1400) + -463.0f && !isLoading) {
 					// If no response arrives within 5 seconds, the loading bar is hidden and
-					// isLoading is cleared, so scrolling can trigger a retry.
+					// isLoading is cleared, so scrolling can trigger a retry. pagecount moves on
+					// only with the response (ExecuteAnim), so the retry asks for the same page.
 					Invoke ("TimerTaskHideLoading", 5.0f);
 					isLoading = true;
-					pagecount ++;
 					loading.transform.FindChild ("Label").GetComponent<UILabel> ().text = "下一页加载中...";
 					loading.gameObject.SetActive (true);
-					CompontFactory.httpPost.HttpSearchProductByCategoryId (school_name.ToString(), category_id.ToString(), pagecount.ToString(), this.gameObject);
+					CompontFactory.httpPost.HttpSearchProductByCategoryId (school_name.ToString(), category_id.ToString(), (pagecount + 1).ToString(), this.gameObject);
 				}
 			}
 		} else {

@@ -53,7 +53,7 @@ public class QueryEvent : MonoBehaviour {
 		TweenPosition.Begin (toObj, Config.animSpeed, new Vector3 (-840, toObj.transform.localPosition.y, toObj.transform.localPosition.z));
 		// Assumes the outgoing screen has a HomePageUI; otherwise GetComponent returns null and
 		// this throws.
-		TweenPosition.Begin (toObj.GetComponent<HomePageUI> ().queryList, 0.5f, new Vector3 (-840, toObj.GetComponent<HomePageUI> ().queryList.transform.localPosition.y, toObj.GetComponent<HomePageUI> ().queryList.transform.localPosition.z));
+		TweenPosition.Begin (toObj.GetComponent<HomePageUI> ().queryList, Config.animSpeed, new Vector3 (-840, toObj.GetComponent<HomePageUI> ().queryList.transform.localPosition.y, toObj.GetComponent<HomePageUI> ().queryList.transform.localPosition.z));
 		yield return new WaitForSeconds (Config.animSpeed);
 		Config.isClick = true;
 		toObj.SetActive (false);

@@ -108,7 +108,11 @@ public class RegisterUI : MonoBehaviour
                 }
 
             case "RegisterLoginBtn":
-                LeftToRightDragAnim((GameObject)Config.uiObjStack.Pop(), Config.curUIObj);
+                if (Config.isClick)
+                {
+                    LeftToRightDragAnim((GameObject)Config.uiObjStack.Pop(), Config.curUIObj);
+                    Config.isClick = false;
+                }
 
                 break;
             case "AccountCloseBtn":

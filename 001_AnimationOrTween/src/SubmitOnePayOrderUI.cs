@@ -187,6 +187,7 @@ public class SubmitOnePayOrderUI : MonoBehaviour
         {
             texture.mainTexture = www.texture;
         }
+        www.Dispose();
     }
     #endregion
 }

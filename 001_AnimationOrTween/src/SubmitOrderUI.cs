@@ -44,7 +44,7 @@ public class SubmitOrderUI : MonoBehaviour
                     }
                     else
                     {
-                        submitOrderModel.re_id = "0";
+                        submitOrderModel.re_id = receivingModel != null ? receivingModel.re_id : "0";
                         CompontFactory.httpPost.HttpSubmitOrder(submitOrderModel, gameObject);
                     }
                 }
@@ -128,6 +128,7 @@ public class SubmitOrderUI : MonoBehaviour
         AddressInformation.transform.FindChild("AddressTitle").GetChild(0).GetComponent<UILabel>().text = receivingModel.re_address;
         AddressInformation.transform.FindChild("Telephone").GetComponent<UILabel>().text = receivingModel.re_phone;
         AddressInformation.transform.FindChild("ZipcodeTitle").GetChild(0).GetComponent<UILabel>().text = receivingModel.re_mail;
+        AddressInformation.SetActive(true);
         AddNewAddressBtn.SetActive(false);
     }
 
@@ -179,6 +180,7 @@ public class SubmitOrderUI : MonoBehaviour
     public void NoAddress()
     {
         AddressInformation.SetActive(false);
+        AddNewAddressBtn.SetActive(true);
         receivingModel = null;
     }
 

@@ -56,7 +56,7 @@ public class TelephonePanelUI : MonoBehaviour
                     else
                     {
                         string verificationInput = transform.FindChild("DialogTips").FindChild("DialogBg").FindChild("YanZhengInput").GetComponent<UIInput>().value;
-                        if (!verificationInput.Equals(Config.code) || string.Empty.Equals(verificationInput.Trim()))
+                        if (!verificationInput.Equals(Config.code) || !name.Equals(Config.codePhone) || string.Empty.Equals(verificationInput.Trim()))
                         {
                             CompontFactory.httpPost.ToastHint(Location.VerificationCodeText);
                         }

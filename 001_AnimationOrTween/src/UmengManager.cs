@@ -14,11 +14,10 @@ public class UmengManager : MonoBehaviour {
         Umeng.Analytics.onResume(Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
 	}
     //在应用暂停或休眠时被调用
-    void OnApplicationPause()
+    void OnApplicationPause(bool pauseStatus)
     {
-        // Calls are assumed to alternate. The flag starts true, so the first call pauses
-        // analytics, the next resumes, and so on.
-        if (isPause)
+        // The engine says whether the app is being paused; analytics pauses or resumes with it.
+        if (pauseStatus)
         {
             Umeng.Analytics.onPause();
         }
@@ -26,7 +25,7 @@ public class UmengManager : MonoBehaviour {
         {
             Umeng.Analytics.onResume(Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
         }
-        isPause = !isPause;
+        isPause = pauseStatus;
     }
     //程序退出时调用
     void OnApplicationQuit()

@@ -47,7 +47,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WWW
+    public sealed class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly string url;
@@ -95,5 +95,8 @@ namespace UnityEngine
         public string error { get { return isDone ? mError : null; } }
         public string text { get { return isDone ? Encoding.UTF8.GetString(bytes) : ""; } }
         public Texture2D texture { get { return new Texture2D(isDone ? bytes : new byte[0], url); } }
+
+        /// <summary>Releases the downloaded bytes; text and texture are empty afterwards.</summary>
+        public void Dispose() { bytes = new byte[0]; }
     }
 }

@@ -783,11 +783,12 @@ public class Store
     {
         var mine = redPackets.Where(r => S(r, "user_id") == userId).ToList();
         if (mine.Count == 0) return Success("null");
-        string State(JsonObject r) => S(r, "red_IsUse") == "1" ? S(r, "kind") : "3";
+        // "1" new-user and "2" invitation packets received, used or not; "3" the used ones.
+        bool InState(JsonObject r, string state) => state == "3" ? S(r, "red_IsUse") != "1" : S(r, "kind") == state;
         var answer = Success(Array(mine.Select(r => Pick(r, "start_time", "end_time", "red_IsUse", "denomination"))));
         answer["redList"] = Array(new[] { "1", "2", "3" }.Select(state => new JsonObject
         {
-            ["red_state"] = state, ["denomination"] = mine.Where(r => State(r) == state).Sum(r => I(S(r, "denomination"))).ToString(),
+            ["red_state"] = state, ["denomination"] = mine.Where(r => InState(r, state)).Sum(r => I(S(r, "denomination"))).ToString(),
         }));
         return answer;
     }

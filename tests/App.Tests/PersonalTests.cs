@@ -66,7 +66,7 @@ public class PersonalTests
         string output = h.Run(Steps("click MyselfPanel/HongBaoBtn", "show"));
         Assert.Contains("MyHongBao/HongbaoShow/ShowBg/Item1/Value: \"￥5\"", output);
         Assert.Contains("MyHongBao/HongbaoShow/ShowBg/Item2/Value: \"￥20\"", output);
-        Assert.Contains("MyHongBao/HongbaoShow/ShowBg/Item3/Value: \"￥25\"", output);
+        Assert.Contains("MyHongBao/HongbaoShow/ShowBg/Item3/Value: \"￥5\"", output);
         Assert.Contains("MyHongBao/ScrollView/Grid/HongBaoItem(Clone)#1/Status: \"未使用\"", output);
     }
 

@@ -85,11 +85,12 @@ public class AccountTests
         const string panel = "LoginUI/TelephonePanel/DialogTips/DialogBg/";
         string output = h.Run("click Banner/LoginBtn", "click LoginUI/SinaBtn", "click LoginUI/QQBtn", "click LoginUI/Wechat", signIn,
             "type " + panel + "Input 13822223333", "click " + panel + "VerificationBtn", "type " + panel + "YanZhengInput {code}",
-            "click " + panel + "SaveBtn", "click Buttom/Button1", "click MyselfPanel/SettingBtn", "click AccountSetting/QuitBtn",
+            "type " + panel + "Input 13822224444", "click " + panel + "SaveBtn", "type " + panel + "Input 13822223333", "click " + panel + "SaveBtn", "click Buttom/Button1", "click MyselfPanel/SettingBtn", "click AccountSetting/QuitBtn",
             "click Banner/LoginBtn", signIn, "click Buttom/Button1", "show");
         Assert.Contains("SIGN-IN: LoginForSina", output);
         Assert.Contains("SIGN-IN: LoginForQQ", output);
         Assert.Contains("SIGN-IN: LoginForWeixin", output);
+        Assert.Contains("TOAST: " + Location.VerificationCodeText, output);
         Assert.Contains("MyselfPanel/HeadBtn/Head: texture=" + h.Server.BaseUrl + "images/qqhead.png", output);
         Assert.DoesNotContain("LoginUI/Account", output);
     }

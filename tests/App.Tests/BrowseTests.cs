@@ -12,9 +12,10 @@ public class BrowseTests
     public void TypingSuggestsSchoolsAndATappedOneOpensItsShops()
     {
         using var h = new Harness();
-        string output = h.Run("type HomePage/SearchInput 西北", "show HomePage/QueryList",
+        string output = h.Run("type HomePage/SearchInput 西", "type HomePage/SearchInput 西x", "type HomePage/SearchInput 西北", "show HomePage/QueryList",
             "click HomePage/QueryList/Grid/QueryItem(Clone)", "show");
         Assert.Contains("HomePage/QueryList/Grid/QueryItem(Clone)/Label: \"西北工业大学\"", output);
+        Assert.DoesNotContain("QueryItem(Clone)#1", output);
         Assert.Contains("ProductListPanel/ProductList/Address: \"西北工业大学\"", output);
         Assert.Contains(Grid + "ProductItem(Clone)#1/ProductName: \"钟楼午托\"", output);
     }
@@ -23,16 +24,23 @@ public class BrowseTests
     public void KeywordSearchListsShopsOrOffersSchoolsToChooseFrom()
     {
         using var h = new Harness();
-        string output = h.Run("click HomePage/SeatchBtn", "type HomePage/SearchInput 午托", "click HomePage/SeatchBtn", "show",
+        string output = h.Run(Harness.LoginSeeded.Concat(new[]
+        {
+            "click HomePage/SeatchBtn", "type HomePage/SearchInput 午托", "click HomePage/SeatchBtn", "show",
             "click Banner/BackBtn", "type HomePage/SearchInput 交大", "click HomePage/SeatchBtn", "show",
             "type GuanLianPanel/Top/SearchInput 托管", "click GuanLianPanel/SeatchBtn", "show", "click Banner/BackBtn",
-            "click GuanLianPanel/ScrollView/Grid/GuanLianItem(Clone)#2", "show");
+            "click GuanLianPanel/ScrollView/Grid/GuanLianItem(Clone)#2", "show", "click Buttom/Button1", "click Buttom/Button",
+            "click HomePage/SeatchBtn", "click GuanLianPanel/ScrollView/Grid/GuanLianItem(Clone)#1", "show " + Grid.TrimEnd('/'),
+        }).ToArray());
         Assert.Contains("TOAST: " + Location.SearchNull, output);
         Assert.Contains(Grid + "ProductItem(Clone)#4/ProductName: \"好学午托\"", output);
         Assert.Contains("TOAST: " + Location.NoData, output);
         Assert.Contains("GuanLianPanel/ScrollView/Grid/GuanLianItem(Clone)#2/Label: \"陕西师范大学\"", output);
         Assert.Contains("ProductListPanel/ProductList/Address: \"托管\"", output);
         Assert.Contains(Grid + "ProductItem(Clone)/ProductName: \"师大附近托管\"", output);
+        string second = output.Substring(output.LastIndexOf("TOAST: " + Location.NoData));
+        Assert.Contains(Grid + "ProductItem(Clone)/ProductName: \"西工大学子托管\"", second);
+        Assert.DoesNotContain("师大附近托管", second);
     }
 
     [Fact]

@@ -6,13 +6,13 @@ using Xunit;
 public class LibraryScriptTests
 {
     [Fact]
-    public void UmengResumesAtStartAlternatesOnPauseAndIsKilledOnQuit()
+    public void UmengResumesAtStartFollowsThePauseStatusAndIsKilledOnQuit()
     {
         using var h = new Harness();
-        string output = h.Run("pause true", "pause false", "quit");
+        string output = h.Run("pause false", "pause true", "pause false", "quit");
         string[] umeng = output.Split('\n').Where(l => l.StartsWith("UMENG: resume") || l == "UMENG: pause" || l == "UMENG: kill").ToArray();
         // The sample's own start, which runs after the manager's, changes the key the later resume uses.
-        Assert.Equal(new[] { "UMENG: resume YOUR_UMENG_APP_KEY RenveVik", "UMENG: pause", "UMENG: resume app key App Store", "UMENG: kill" }, umeng);
+        Assert.Equal(new[] { "UMENG: resume YOUR_UMENG_APP_KEY RenveVik", "UMENG: resume app key App Store", "UMENG: pause", "UMENG: resume app key App Store", "UMENG: kill" }, umeng);
     }
 
     [Fact]

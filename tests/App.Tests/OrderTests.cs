@@ -137,4 +137,25 @@ public class OrderTests
         Assert.Contains("SubmitOrderPanel/OrderNameBg/#0: \"小博士午托\"", output);
         Assert.Contains(Addresses + "AddressItem(Clone)#2/Bg1/Name: \"王五\"", output);
     }
+
+    [Fact]
+    public void AddressPickersKeepTheCityAndDistrictOfTheChosenProvince()
+    {
+        using var h = new Harness();
+        const string add = "AddNewAddress/", edit = "EditAddress/Address/";
+        string[] fill = { "type " + add + "Addressee/Input 李四", "type " + add + "Telephone/Input 13766667777", "type " + add + "Address/Input 长安路1号" };
+        string output = h.Run(Steps(Harness.Login("13800000000"), OrderForm(1), new[] { "click SubmitOrderPanel/AddressBtn", "click AddressManager/NewAddressBtn" },
+            fill, new[] { "select " + add + "Address/CityList/Popup 西安市", "select " + add + "Address/AreaList/Popup 长安区", "click " + add + "SubmitOrderBtn",
+            "click AddressManager/NewAddressBtn" }, fill, new[]
+        {
+            "select " + add + "Address/ProvinceList/Popup 北京市", "click " + add + "SubmitOrderBtn",
+            "click " + Addresses + "AddressItem(Clone)/Bg2/EditBtn", "select " + edit + "ProvinceList/Popup 北京市", "click EditAddress/SubmitOrderBtn",
+            "click " + Addresses + "AddressItem(Clone)#1/Bg2/EditBtn", "select " + edit + "CityList/Popup 咸阳市", "click EditAddress/SubmitOrderBtn",
+            "click " + Addresses + "AddressItem(Clone)/Bg2/EditBtn", "select " + edit + "ProvinceList/Popup 河北省", "select " + edit + "CityList/Popup 石家庄市",
+            "select " + edit + "AreaList/Popup 长安区", "click EditAddress/SubmitOrderBtn",
+            "click " + Addresses + "AddressItem(Clone)/Bg2/EditBtn", "type " + edit + "Input 中山路9号", "click EditAddress/SubmitOrderBtn",
+        }));
+        Assert.Equal(2, output.Split("TOAST: " + Location.AddNewAddressSuccess).Length - 1);
+        Assert.Equal(4, output.Split("TOAST: " + Location.EditAddressSuccess).Length - 1);
+    }
 }

@@ -54,8 +54,10 @@ public class PersonalTests
         string output = h.Run(Steps("click MyselfPanel/SettingBtn", "click AccountSetting/TelephoneChangeButton",
             "type " + bind + "Account 13900000001", "click " + bind + "BindingVerificationBtn", "type " + bind + "VerificationCode {code}",
             "click " + bind + "BindingSubmitBtn", "wait 61", "type " + bind + "Account 13866667777", "click " + bind + "BindingVerificationBtn",
-            "type " + bind + "VerificationCode {code}", "click " + bind + "BindingSubmitBtn", "show"));
+            "type " + bind + "VerificationCode {code}", "type " + bind + "Account 13866668888", "click " + bind + "BindingSubmitBtn",
+            "type " + bind + "Account 13866667777", "click " + bind + "BindingSubmitBtn", "show"));
         Assert.Contains("TOAST: " + Location.TelephoneExit, output);
+        Assert.Contains("TOAST: " + Location.VerificationCodeText, output);
         Assert.Contains("AccountSetting/TelephoneBg/Telephone: \"13866667777\"", output);
     }
 

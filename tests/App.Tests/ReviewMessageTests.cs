@@ -39,6 +39,26 @@ public class ReviewMessageTests
     }
 
     [Fact]
+    public void PhotosStayWithTheirFormAndAreDroppedWithThePage()
+    {
+        using var h = WithPhoto();
+        h.Photo("photo2.png");
+        const string second = "MyEvaluated/ScrollView/Table/EvaluatedSubmitItem(Clone)#1/Tween/DaiPingJia/";
+        string output = h.Run(Harness.LoginSeeded.Concat(new[]
+        {
+            "click Buttom/Button1", "click MyselfPanel/EvaluatedBtn", "click " + Form + "AddImageBtn", "send MyEvaluated AlbumCallback photo1.png",
+            "click " + second + "AddImageBtn", "send MyEvaluated AlbumCallback photo2.png", "show", "type " + second + "Input 接送准时",
+            "click " + second + "MyEvaluatedSubmitBtn", "click MyselfPanel/EvaluatedBtn", "show", "type " + Form + "Input 很好的托管班",
+            "click " + Form + "MyEvaluatedSubmitBtn",
+        }).ToArray());
+        Assert.Contains(second + "ImageItem0: texture=file://", output);
+        string after = output.Substring(output.IndexOf("TOAST: " + Location.SaveCommentInfoSuccess));
+        Assert.Contains("EvaluationItem/Image1: texture=" + h.Server.BaseUrl + "upload/", after);
+        Assert.DoesNotContain("EvaluationItem/Image2: texture=" + h.Server.BaseUrl + "upload/", after);
+        Assert.Equal(2, output.Split("TOAST: " + Location.SaveCommentInfoSuccess).Length - 1);
+    }
+
+    [Fact]
     public void ServiceAndPointsShopOrdersAreReviewedFromTheirLists()
     {
         using var h = WithPhoto();

@@ -16,6 +16,15 @@ public class ShellTests
     }
 
     [Fact]
+    public void TheSlidesTurnAgainWhenTheHomePageComesBack()
+    {
+        using var h = new Harness();
+        h.Run(Harness.LoginSeeded.Append("wait 12").ToArray());
+        // HomePageUI logs each turn as "shown, next": with two slides (0, 1) comes first, (1, 0) only after the login.
+        Assert.Contains("log: 1, 0", h.Err);
+    }
+
+    [Fact]
     public void TabsBackAndTheBackKeyNavigate()
     {
         using var h = new Harness();

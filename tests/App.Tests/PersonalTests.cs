@@ -47,15 +47,16 @@ public class PersonalTests
     }
 
     [Fact]
-    public void BoundPhoneChangesWithAnSmsCodeAndAUsedOneToasts()
+    public void BoundPhoneChangesOnlyWithItsOwnSmsCodeAndOutlastsANicknameChange()
     {
         using var h = new Harness();
         const string bind = "ChangeTelephoneBinding/";
-        string output = h.Run(Steps("click MyselfPanel/SettingBtn", "click AccountSetting/TelephoneChangeButton",
+        string output = h.Run(Harness.AutoLoginSeeded.Concat(new[] { "click Buttom/Button1", "click MyselfPanel/SettingBtn", "click AccountSetting/TelephoneChangeButton",
             "type " + bind + "Account 13900000001", "click " + bind + "BindingVerificationBtn", "type " + bind + "VerificationCode {code}",
             "click " + bind + "BindingSubmitBtn", "wait 61", "type " + bind + "Account 13866667777", "click " + bind + "BindingVerificationBtn",
             "type " + bind + "VerificationCode {code}", "type " + bind + "Account 13866668888", "click " + bind + "BindingSubmitBtn",
-            "type " + bind + "Account 13866667777", "click " + bind + "BindingSubmitBtn", "show"));
+            "type " + bind + "Account 13866667777", "click " + bind + "BindingSubmitBtn", "click AccountSetting/UserNameChangeBtn",
+            "type ChangeUsername/Username 小张", "click ChangeUsername/UsernameSubmitBtn", "show" }).ToArray());
         Assert.Contains("TOAST: " + Location.TelephoneExit, output);
         Assert.Contains("TOAST: " + Location.VerificationCodeText, output);
         Assert.Contains("AccountSetting/TelephoneBg/Telephone: \"13866667777\"", output);

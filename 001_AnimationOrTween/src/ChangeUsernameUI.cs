@@ -61,7 +61,8 @@ public class ChangeUsernameUI : MonoBehaviour {
         {
             if (bool.Parse(PlayerPrefs.GetString(KeyData.LoginAuto.ToString(), "false")))
             {
-                Config.curUserInfo = GameData.GetObj<UserInfo>(KeyData.UserInfo.ToString(), new UserInfo());
+                // The current user, with this session's other changes such as a new phone, is
+                // stored with the new name.
                 Config.curUserInfo.user_name = username;
 
                 GameData.Remove(KeyData.UserInfo.ToString());

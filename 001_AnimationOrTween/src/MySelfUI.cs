@@ -217,6 +217,7 @@ public class MySelfUI : MonoBehaviour
         {
             texture.mainTexture = www.texture;
         }
+        www.Dispose();
     }
 
     //进入消息列表

@@ -1,4 +1,4 @@
-/* Stand-in of the iOS native side: the functions that ActionScript (002_part/src/ActionScript.cs)
+/* Stand-in of the iOS native side: the functions that ActionScript (src/ActionScript.cs)
    imports from "__Internal". Built into lib__Internal.so by UnityEngine.csproj. Each prints the one
    line that the Android stand-in (Android.cs) prints for its twin and does nothing else; billing
    answers unpaid and sign-in never answers. */

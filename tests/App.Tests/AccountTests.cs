@@ -1,6 +1,6 @@
 using Xunit;
 
-/// Jobs 3-7: register, log in and stay logged in, reset the password, social login, log out.
+/// Register, log in and stay logged in, reset the password, social login, log out.
 public class AccountTests
 {
     static readonly string[] OpenRegister = { "click Banner/LoginBtn", "click LoginUI/RegisterBtn" };

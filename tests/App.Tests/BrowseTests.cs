@@ -1,6 +1,6 @@
 using Xunit;
 
-/// Jobs 8-13: school suggestions, keyword search, shop list, shop detail, shop phone, map.
+/// School suggestions, keyword search, shop list, shop detail, shop phone, map.
 public class BrowseTests
 {
     const string Grid = "ProductListPanel/ListScrollView/Grid/";

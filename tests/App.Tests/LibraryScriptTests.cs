@@ -2,7 +2,7 @@ using System.Diagnostics;
 using UnityEngine;
 using Xunit;
 
-/// Jobs 33-38: the Umeng manager and sample, ButtonManager, UIViewport, the iOS bridge, AnimUtils.
+/// The Umeng manager and sample, ButtonManager, UIViewport, the iOS bridge, AnimUtils.
 public class LibraryScriptTests
 {
     [Fact]

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// Jobs 30-32: points-shop categories and offers, buying, my points-shop orders.
+/// Points-shop categories and offers, buying, my points-shop orders.
 public class OnePayTests
 {
     const string Offers = "OnePayPanel/ScrollView/Grid/";

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// Jobs 14-18: order form, pay, my orders, order detail, pay-success, addresses.
+/// Order form, pay, my orders, order detail, pay-success, addresses.
 public class OrderTests
 {
     const string Rows = "MyOrderPanel/ScrollView/Grid/";

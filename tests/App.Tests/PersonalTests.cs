@@ -1,6 +1,6 @@
 using Xunit;
 
-/// Jobs 22-29: head photo, nickname, password, phone, red packets, grabbing one, points, about.
+/// Head photo, nickname, password, phone, red packets, grabbing one, points, about.
 public class PersonalTests
 {
     static string[] Steps(params string[] steps) =>

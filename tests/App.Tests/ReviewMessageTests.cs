@@ -1,6 +1,6 @@
 using Xunit;
 
-/// Jobs 19-21: my reviews, reviewing one order, messages.
+/// My reviews, reviewing one order, messages.
 public class ReviewMessageTests
 {
     const string Form = "MyEvaluated/ScrollView/Table/EvaluatedSubmitItem(Clone)/Tween/DaiPingJia/";

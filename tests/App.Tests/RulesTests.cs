@@ -1,6 +1,6 @@
 using Xunit;
 
-/// Rules the jobs rest on that need no server.
+/// Rules the screens rest on that need no server.
 public class RulesTests
 {
     /// The program runs the scripts in the invariant culture (App/Main.cs).

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// Jobs 1 and 2: start and shell navigation.
+/// Start and shell navigation.
 public class ShellTests
 {
     [Fact]

@@ -134,13 +134,13 @@ public class AddNewAddressUI : MonoBehaviour
 	public void OnChangeProvince()
 	{
 		//获取选中的省
-		string value1 = provinceCategory.value;
+		string provinceName = provinceCategory.value;
 		//获取选中省的id
 		string proId = "";
 		// If several provinces share a name, the last match wins.
 		foreach(ProvinceListModel j in Config.addressModel.provinceList)
 		{
-			if(j.province_name.Equals(value1))
+			if(j.province_name.Equals(provinceName))
 			{
 				proId = j.province_id;
 			}
@@ -187,14 +187,14 @@ public class AddNewAddressUI : MonoBehaviour
 	public void OnChangeCity()
 	{
 		//获取当前选中的市
-		string value1 = cityCategory.value;
+		string cityName = cityCategory.value;
 		//获取选中的市的id
 		string cityId = "";
 		// Matching is by name only, so a city name used in two provinces resolves to the last one
 		// in the list.
 		foreach(CityListModel c in Config.addressModel.cityList)
 		{
-			if(c.city_name.Equals(value1))
+			if(c.city_name.Equals(cityName))
 			{
 				cityId = c.city_id;
 			}

@@ -1,9 +1,6 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class ButtonManager : MonoBehaviour {
-
-    private static Dictionary<string ,int> dv ;
 
 	void Start () {
     

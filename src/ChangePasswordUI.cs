@@ -44,18 +44,18 @@ public class ChangePasswordUI : MonoBehaviour {
                 //^[a-zA-Z0-9]{6, 20}$ 6到20位数字和字母的组合
                 Regex regex = new Regex("^[0-9a-zA-Z]{6,20}$");
                 string psw = transform.FindChild("PasswordNew").GetComponent<UIInput>().value;
-                string test = transform.FindChild("PasswordNewQueren").GetComponent<UIInput>().value;
+                string confirmPsw = transform.FindChild("PasswordNewQueren").GetComponent<UIInput>().value;
                 string oldPsw = transform.FindChild("Password").GetComponent<UIInput>().value;
 
-                if(string.Empty.Equals(oldPsw)||string.Empty.Equals(psw) || string.Empty.Equals(test))
+                if(string.Empty.Equals(oldPsw)||string.Empty.Equals(psw) || string.Empty.Equals(confirmPsw))
                 {
                     CompontFactory.httpPost.ToastHint(Location.PasswordNull);
                 }
-                else if (!psw.Equals(test))
+                else if (!psw.Equals(confirmPsw))
                 {
                     CompontFactory.httpPost.ToastHint(Location.PasswordNo);
                 }
-                else if (!regex.IsMatch(psw) || !regex.IsMatch(test))
+                else if (!regex.IsMatch(psw) || !regex.IsMatch(confirmPsw))
                 {
                     CompontFactory.httpPost.ToastHint(Location.PasswordHint);
                 }

@@ -57,8 +57,6 @@ public class Config : MonoBehaviour {
     /// </summary>
     public static string customTelephone;
 
-    private static Dictionary<string, int> dw;
-
     public static bool isShowQQ = false;
     public static bool isShowWeiXin = false;
     
@@ -70,33 +68,33 @@ public class Config : MonoBehaviour {
     /// </summary>
     public static int GetHexadecimalValue(string strColorValue)
     {
-        char[] c1 = strColorValue.ToCharArray();
+        char[] chars = strColorValue.ToCharArray();
 
-        int num = 0;
+        int value = 0;
 
         try
         {
 
-            for (int i = 0; i < c1.Length; i++)
+            for (int i = 0; i < chars.Length; i++)
             {
-                string sv = c1[i].ToString().ToUpper();
+                string digit = chars[i].ToString().ToUpper();
 
                 //解决16进制字母问题
 
-                switch (sv)
+                switch (digit)
                 {
-                    case "A": sv = "10"; break;
-                    case "B": sv = "11"; break;
-                    case "C": sv = "12"; break;
-                    case "D": sv = "13"; break;
-                    case "E": sv = "14"; break;
-                    case "F": sv = "15"; break;
+                    case "A": digit = "10"; break;
+                    case "B": digit = "11"; break;
+                    case "C": digit = "12"; break;
+                    case "D": digit = "13"; break;
+                    case "E": digit = "14"; break;
+                    case "F": digit = "15"; break;
                     default: break;
                 }
                 
-                double xishu = System.Math.Pow(16, Convert.ToDouble(c1.Length - i - 1));
+                double xishu = System.Math.Pow(16, Convert.ToDouble(chars.Length - i - 1));
 
-                num += Convert.ToInt32(sv) * Convert.ToInt32(xishu);
+                value += Convert.ToInt32(digit) * Convert.ToInt32(xishu);
             }
 
         }
@@ -107,7 +105,7 @@ public class Config : MonoBehaviour {
             return 0;
         }
 
-        return num;
+        return value;
 
     }
 
@@ -123,16 +121,16 @@ public class Config : MonoBehaviour {
 
         //将十进制度数转化为弧度
 
-        double radius1 = double.Parse(school_latitude) / 180.0 * Math.PI;
+        double schoolLatRadian = double.Parse(school_latitude) / 180.0 * Math.PI;
 
-        double radius2 = double.Parse(school_longitude) / 180.0 * Math.PI;
+        double schoolLngRadian = double.Parse(school_longitude) / 180.0 * Math.PI;
 
-        double radius3 = double.Parse(shops_latitude) / 180.0 * Math.PI;
+        double shopsLatRadian = double.Parse(shops_latitude) / 180.0 * Math.PI;
 
-        double radius4 = double.Parse(shops_longitude) / 180.0 * Math.PI;
+        double shopsLngRadian = double.Parse(shops_longitude) / 180.0 * Math.PI;
         // This is the spherical law of cosines. With R in metres, the result is in metres. One
         // degree of latitude along the same longitude gives about 111195.
-        double cosAngle = Math.Sin(radius1) * Math.Sin(radius3) + Math.Cos(radius1) * Math.Cos(radius3) * Math.Cos(radius4 - radius2);
+        double cosAngle = Math.Sin(schoolLatRadian) * Math.Sin(shopsLatRadian) + Math.Cos(schoolLatRadian) * Math.Cos(shopsLatRadian) * Math.Cos(shopsLngRadian - schoolLngRadian);
         // Rounding can push the cosine just outside [-1, 1], where Acos returns NaN. The clamp
         // gives 0 for identical points.
         return Math.Acos(Math.Max(-1.0, Math.Min(1.0, cosAngle))) * R;

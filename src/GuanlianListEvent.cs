@@ -67,19 +67,19 @@ public class GuanlianListEvent : MonoBehaviour {
 	public void ShowProductList(List<ProductInfoListModel> productInfoList) {
 		int count = productInfoList.Count;
 		foreach (ProductInfoListModel item in productInfoList) {
-			GameObject gameObject = NGUITools.AddChild (productGrid, productItem);
-			gameObject.transform.FindChild ("ProductId").GetComponent<UILabel> ().text = item.shops_id;
-			gameObject.transform.FindChild ("ProductName").GetComponent<UILabel> ().text = item.shops_title;
-			gameObject.transform.FindChild ("ProductDetail").GetComponent<UILabel> ().text = item.shops_desc;
-			gameObject.transform.FindChild ("RateCount").GetComponent<UILabel> ().text = item.count_comment + "人评价";
+			GameObject productItemObj = NGUITools.AddChild (productGrid, productItem);
+			productItemObj.transform.FindChild ("ProductId").GetComponent<UILabel> ().text = item.shops_id;
+			productItemObj.transform.FindChild ("ProductName").GetComponent<UILabel> ().text = item.shops_title;
+			productItemObj.transform.FindChild ("ProductDetail").GetComponent<UILabel> ().text = item.shops_desc;
+			productItemObj.transform.FindChild ("RateCount").GetComponent<UILabel> ().text = item.count_comment + "人评价";
 			// NGUI colour tags: grey "相距", the distance in red, then "[-]" restores the previous
 			// colour before "米".
-			gameObject.transform.FindChild ("Distance").GetComponent<UILabel> ().text = "[878787]相距[FF5D5D]" + item.distance + "[-]米";
+			productItemObj.transform.FindChild ("Distance").GetComponent<UILabel> ().text = "[878787]相距[FF5D5D]" + item.distance + "[-]米";
 			// The sprite name is built from the mark value, e.g. mark 4 gives "ic_star4", so that
 			// sprite must exist in the atlas.
-			gameObject.transform.FindChild ("RateSprit").GetComponent<UISprite> ().spriteName = "ic_star" + item.mark;
-			StartCoroutine (LoadImage (item.shops_cover_img, gameObject.transform.FindChild ("Image").GetComponent<UITexture> ()));
-			GameObject feature = gameObject.transform.FindChild ("Feature").gameObject;
+			productItemObj.transform.FindChild ("RateSprit").GetComponent<UISprite> ().spriteName = "ic_star" + item.mark;
+			StartCoroutine (LoadImage (item.shops_cover_img, productItemObj.transform.FindChild ("Image").GetComponent<UITexture> ()));
+			GameObject feature = productItemObj.transform.FindChild ("Feature").gameObject;
 			int countBadge = 0;
 			foreach (BadgeModel badge in item.badgeModelList) {
 				GameObject featureItemGo = NGUITools.AddChild (feature, featureItem);
@@ -101,9 +101,9 @@ public class GuanlianListEvent : MonoBehaviour {
 
 			// With three items or fewer, drag-scrolling is turned off for each row.
 			if (count <= 3) {
-				gameObject.GetComponent<UIDragScrollView> ().enabled = false;
+				productItemObj.GetComponent<UIDragScrollView> ().enabled = false;
 			}
-			gameObject.SetActive (true);
+			productItemObj.SetActive (true);
 		}
 		productGrid.GetComponent<UIGrid> ().repositionNow = true;
 	}

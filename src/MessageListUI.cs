@@ -44,7 +44,7 @@ public class MessageListUI : MonoBehaviour
 		//重新绘制列表时，先移除旧列表
 		RemoveMessageItem ();
 
-		int num = informationList.Count;
+		int count = informationList.Count;
 		for (int i = 0; i < informationList.Count; i++) {
 			//使用NGUITools所提供的流程专门为UI的预制prefab添加子对像方法
 			GameObject infoItem = NGUITools.AddChild (messageGrid, messageItem);
@@ -54,7 +54,7 @@ public class MessageListUI : MonoBehaviour
 			infoItem.transform.FindChild ("Id").GetComponent<UILabel> ().text = informationList [i].new_id;
 			StartCoroutine(LoadImage (informationList [i].new_titleImg, infoItem.transform.FindChild("Icon").GetComponent<UITexture>()));
 			//当数目少时，滑动组件失效
-			if (num <= 4) {
+			if (count <= 4) {
 				infoItem.GetComponent<UIDragScrollView>().enabled = false;
 			}
 			//将预制体设置为可见的

@@ -49,7 +49,7 @@ public class MyHongBaoUI : MonoBehaviour
 		transform.FindChild ("HongbaoShow").FindChild ("ShowBg").FindChild ("Item2").FindChild ("Value").GetComponent<UILabel> ().text = "￥" + redDic ["3"];
 		//设置可用红包
 		transform.FindChild ("HongbaoShow").FindChild ("ShowBg").FindChild ("Item3").FindChild ("Value").GetComponent<UILabel> ().text =  "￥" + (int.Parse(redDic ["1"]) + int.Parse(redDic ["2"]) - int.Parse(redDic ["3"])).ToString();
-		int num = hongBaoModelList.Count;
+		int count = hongBaoModelList.Count;
 		for (int i = 0; i < hongBaoModelList.Count; i++) {
 			//使用NGUITools所提供的流程专门为UI的预制prefab添加子对像方法 
 			GameObject go = NGUITools.AddChild (uiGrid, itemChild);
@@ -63,7 +63,7 @@ public class MyHongBaoUI : MonoBehaviour
 			else
 				go.transform.FindChild ("Status").GetComponent<UILabel> ().text = "已使用";
 			// Five or fewer coupons fit on screen, so their rows do not drag.
-			if(num < 6)
+			if(count < 6)
 				go.GetComponent<UIDragScrollView> ().enabled = false;
 			else
 				go.GetComponent<UIDragScrollView> ().enabled = true;

@@ -16,7 +16,7 @@ public class MyOnePayOrderUI : MonoBehaviour
     /// to 3 it is also sent as the status filter string, so tab order must match the server's
     /// status codes.
     /// </summary>
-    private int flag = 0;
+    private int tradeStatus = 0;
     public GameObject MyOrderTotalBtn, WeiFuKuanBtn, WeiXiaoFeiBtn, WeiPingJiaBtn;
     public GameObject orderGrid, orderItem, evaluatedDetailUI, payUI;
 
@@ -97,7 +97,7 @@ public class MyOnePayOrderUI : MonoBehaviour
                 }
                 break;
             case "MyOrderTotalBtn":
-                if (flag != 0)
+                if (tradeStatus != 0)
                 {
                     RemoveOrderListItem();
                     button.transform.GetChild(0).gameObject.SetActive(true);
@@ -107,45 +107,45 @@ public class MyOnePayOrderUI : MonoBehaviour
                     // The all tab passes an empty status so the request is unfiltered; the fetched
                     // list returns to this object and is drawn by Refresh.
                     CompontFactory.httpPost.HttpFindHappyOrderInfoByUserId(Config.curUserInfo.user_id, string.Empty, this.gameObject);
-                    flag = 0;
+                    tradeStatus = 0;
                 }
                 break;
             case "WeiFuKuanBtn":
-                if (flag != 1)
+                if (tradeStatus != 1)
                 {
                     RemoveOrderListItem();
                     button.transform.GetChild(0).gameObject.SetActive(true);
                     MyOrderTotalBtn.transform.GetChild(0).gameObject.SetActive(false);
                     WeiXiaoFeiBtn.transform.GetChild(0).gameObject.SetActive(false);
                     WeiPingJiaBtn.transform.GetChild(0).gameObject.SetActive(false);
-                    // flag is assigned before the request because its string form is the filter
+                    // tradeStatus is assigned before the request because its string form is the filter
                     // value sent.
-                    flag = 1;
-                    CompontFactory.httpPost.HttpFindHappyOrderInfoByUserId(Config.curUserInfo.user_id, flag.ToString(), this.gameObject);
+                    tradeStatus = 1;
+                    CompontFactory.httpPost.HttpFindHappyOrderInfoByUserId(Config.curUserInfo.user_id, tradeStatus.ToString(), this.gameObject);
                 }
                 break;
             case "WeiXiaoFeiBtn":
-                if (flag != 2)
+                if (tradeStatus != 2)
                 {
                     RemoveOrderListItem();
                     button.transform.GetChild(0).gameObject.SetActive(true);
                     MyOrderTotalBtn.transform.GetChild(0).gameObject.SetActive(false);
                     WeiFuKuanBtn.transform.GetChild(0).gameObject.SetActive(false);
                     WeiPingJiaBtn.transform.GetChild(0).gameObject.SetActive(false);
-                    flag = 2;
-                    CompontFactory.httpPost.HttpFindHappyOrderInfoByUserId(Config.curUserInfo.user_id, flag.ToString(), this.gameObject);
+                    tradeStatus = 2;
+                    CompontFactory.httpPost.HttpFindHappyOrderInfoByUserId(Config.curUserInfo.user_id, tradeStatus.ToString(), this.gameObject);
                 }
                 break;
             case "WeiPingJiaBtn":
-                if (flag != 3)
+                if (tradeStatus != 3)
                 {
                     RemoveOrderListItem();
                     button.transform.GetChild(0).gameObject.SetActive(true);
                     MyOrderTotalBtn.transform.GetChild(0).gameObject.SetActive(false);
                     WeiFuKuanBtn.transform.GetChild(0).gameObject.SetActive(false);
                     WeiXiaoFeiBtn.transform.GetChild(0).gameObject.SetActive(false);
-                    flag = 3;
-                    CompontFactory.httpPost.HttpFindHappyOrderInfoByUserId(Config.curUserInfo.user_id, flag.ToString(), this.gameObject);
+                    tradeStatus = 3;
+                    CompontFactory.httpPost.HttpFindHappyOrderInfoByUserId(Config.curUserInfo.user_id, tradeStatus.ToString(), this.gameObject);
                 }
                 break;
         }
@@ -160,7 +160,7 @@ public class MyOnePayOrderUI : MonoBehaviour
     {
         // Drag scrolling is turned on for rows only when there are at least five, so short lists
         // do not scroll.
-        bool flag = onePayOrderListModelList.Count < 5 ? false : true;
+        bool dragScroll = onePayOrderListModelList.Count < 5 ? false : true;
 
         for (int i = 0; i < onePayOrderListModelList.Count; i++)
         {
@@ -193,7 +193,7 @@ public class MyOnePayOrderUI : MonoBehaviour
             go.transform.FindChild("Id").GetComponent<UILabel>().text = onePayOrderListModelList[i].order_comm_id;
             go.transform.FindChild("Type").GetComponent<UILabel>().text = onePayOrderListModelList[i].comm_type;
 
-            if (flag)
+            if (dragScroll)
             {
                 go.GetComponent<UIDragScrollView>().enabled = true;
             }
@@ -352,7 +352,7 @@ public class MyOnePayOrderUI : MonoBehaviour
     /// </summary>
     public void Reset()
     {
-        flag = 0;
+        tradeStatus = 0;
         MyOrderTotalBtn.transform.GetChild(0).gameObject.SetActive(true);
         WeiFuKuanBtn.transform.GetChild(0).gameObject.SetActive(false);
         WeiXiaoFeiBtn.transform.GetChild(0).gameObject.SetActive(false);

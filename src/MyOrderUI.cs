@@ -16,7 +16,7 @@ public class MyOrderUI : MonoBehaviour
     /// Selected tab index, also sent as the status filter: 0 all, 1 unpaid, 2 unused, 3 awaiting
     /// review.
     /// </summary>
-    private int flag = 0;
+    private int tradeStatus = 0;
     /// <summary>
     /// Row and model picked by DelBtn, kept until the user confirms in the dialog.
     /// </summary>
@@ -96,7 +96,7 @@ public class MyOrderUI : MonoBehaviour
                 }
                 break;
             case "MyOrderTotalBtn":
-                if (flag != 0)
+                if (tradeStatus != 0)
                 {
                     RemoveOrderListItem();
                     button.transform.GetChild(0).gameObject.SetActive(true);
@@ -106,43 +106,43 @@ public class MyOrderUI : MonoBehaviour
                     // Empty status requests all orders; the reply repopulates this list through
                     // SetMyOrderModelList and Refresh.
                     CompontFactory.httpPost.HttpFindOrderListByStatus(Config.curUserInfo.user_id, string.Empty, this.gameObject);
-                    flag = 0;
+                    tradeStatus = 0;
                 }
                 break;
             case "WeiFuKuanBtn":
-                if (flag != 1)
+                if (tradeStatus != 1)
                 {
                     RemoveOrderListItem();
                     button.transform.GetChild(0).gameObject.SetActive(true);
                     MyOrderTotalBtn.transform.GetChild(0).gameObject.SetActive(false);
                     WeiXiaoFeiBtn.transform.GetChild(0).gameObject.SetActive(false);
                     WeiPingJiaBtn.transform.GetChild(0).gameObject.SetActive(false);
-                    flag = 1;
-                    CompontFactory.httpPost.HttpFindOrderListByStatus(Config.curUserInfo.user_id, flag.ToString(), this.gameObject);
+                    tradeStatus = 1;
+                    CompontFactory.httpPost.HttpFindOrderListByStatus(Config.curUserInfo.user_id, tradeStatus.ToString(), this.gameObject);
                 }
                 break;
             case "WeiXiaoFeiBtn":
-                if (flag != 2)
+                if (tradeStatus != 2)
                 {
                     RemoveOrderListItem();
                     button.transform.GetChild(0).gameObject.SetActive(true);
                     MyOrderTotalBtn.transform.GetChild(0).gameObject.SetActive(false);
                     WeiFuKuanBtn.transform.GetChild(0).gameObject.SetActive(false);
                     WeiPingJiaBtn.transform.GetChild(0).gameObject.SetActive(false);
-                    flag = 2;
-                    CompontFactory.httpPost.HttpFindOrderListByStatus(Config.curUserInfo.user_id, flag.ToString(), this.gameObject);
+                    tradeStatus = 2;
+                    CompontFactory.httpPost.HttpFindOrderListByStatus(Config.curUserInfo.user_id, tradeStatus.ToString(), this.gameObject);
                 }
                 break;
             case "WeiPingJiaBtn":
-                if (flag != 3)
+                if (tradeStatus != 3)
                 {
                     RemoveOrderListItem();
                     button.transform.GetChild(0).gameObject.SetActive(true);
                     MyOrderTotalBtn.transform.GetChild(0).gameObject.SetActive(false);
                     WeiFuKuanBtn.transform.GetChild(0).gameObject.SetActive(false);
                     WeiXiaoFeiBtn.transform.GetChild(0).gameObject.SetActive(false);
-                    flag = 3;
-                    CompontFactory.httpPost.HttpFindOrderListByStatus(Config.curUserInfo.user_id, flag.ToString(), this.gameObject);
+                    tradeStatus = 3;
+                    CompontFactory.httpPost.HttpFindOrderListByStatus(Config.curUserInfo.user_id, tradeStatus.ToString(), this.gameObject);
                 }
                 break;
             case "DelBtn":
@@ -233,7 +233,7 @@ public class MyOrderUI : MonoBehaviour
     public void Refresh()
     {
         // Drag scrolling only when five or more rows exist.
-        bool flag = myOrderModelList.Count < 5 ? false : true;
+        bool dragScroll = myOrderModelList.Count < 5 ? false : true;
 
         for (int i = 0; i < myOrderModelList.Count; i++)
         {
@@ -256,7 +256,7 @@ public class MyOrderUI : MonoBehaviour
             go.transform.FindChild("Id").GetComponent<UILabel>().text = myOrderModelList[i].order_id;
             go.transform.FindChild("Price").GetChild(0).GetComponent<UILabel>().text = myOrderModelList[i].order_count_price + "元";
 
-            if (flag)
+            if (dragScroll)
             {
                 go.GetComponent<UIDragScrollView>().enabled = true;
             }
@@ -381,11 +381,11 @@ public class MyOrderUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the tab state to all, matching flag 0.
+    /// Returns the tab state to all, matching tradeStatus 0.
     /// </summary>
     public void Reset()
     {
-        flag = 0;
+        tradeStatus = 0;
         MyOrderTotalBtn.transform.GetChild(0).gameObject.SetActive(true);
         WeiFuKuanBtn.transform.GetChild(0).gameObject.SetActive(false);
         WeiXiaoFeiBtn.transform.GetChild(0).gameObject.SetActive(false);

@@ -231,7 +231,7 @@ public class OnePayDetailUI : MonoBehaviour
         introduction.GetComponent<UILabel>().text = onePayInfoModel.comm_intro;
 
         //介绍图片
-        int count2 = 0;
+        int imageIndex = 0;
 
         // Intro images start 177 below the bottom of the text and are stacked 370 apart, e.g. the
         // third one sits at y minus 740.
@@ -241,11 +241,11 @@ public class OnePayDetailUI : MonoBehaviour
             GameObject obj = NGUITools.AddChild(productDetailObj.transform.FindChild("DetailScrollView").FindChild("Table").FindChild("Quest1").FindChild("Tween").FindChild("Introduction").gameObject, imageIntro);
             obj.GetComponent<UIDragScrollView>().scrollView = productDetailObj.transform.GetChild(0).GetComponent<UIScrollView>();
             StartCoroutine(LoadImage(url, obj.GetComponent<UITexture>()));
-            obj.transform.localPosition = new Vector3(0, y - 370 * count2, 0);
+            obj.transform.localPosition = new Vector3(0, y - 370 * imageIndex, 0);
             obj.SetActive(true);
 
             UISpritsInSceneList.Add(obj);
-            count2++;
+            imageIndex++;
         }
     }
     //从右往左拖动动画

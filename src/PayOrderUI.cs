@@ -44,9 +44,9 @@ public class PayOrderUI : MonoBehaviour
 			{
 				if (int.Parse(payModel.actual_pay) > 0)
 				{
-					AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-					AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
-					@static.Call("payAlipay", payModel.shops_title, payModel.shops_title, payModel.actual_pay);
+					AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+					AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+					currentActivity.Call("payAlipay", payModel.shops_title, payModel.shops_title, payModel.actual_pay);
 				}
 				else
 				{
@@ -57,9 +57,9 @@ public class PayOrderUI : MonoBehaviour
 			{
 				if (int.Parse(payModel.actual_pay) > 0)
 				{
-					AndroidJavaClass androidJavaClass2 = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-					AndroidJavaObject static2 = androidJavaClass2.GetStatic<AndroidJavaObject>("currentActivity");
-					static2.Call("payWechat", payModel.shops_title, payModel.shops_title, payModel.actual_pay);
+					AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+					AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+					currentActivity.Call("payWechat", payModel.shops_title, payModel.shops_title, payModel.actual_pay);
 				}
 				else
 				{
@@ -73,11 +73,11 @@ public class PayOrderUI : MonoBehaviour
 
 	private string GetMD5Hash(string input)
 	{
-		var mD5CryptoServiceProvider = new System.Security.Cryptography.MD5CryptoServiceProvider();
-		byte[] array = mD5CryptoServiceProvider.ComputeHash(System.Text.Encoding.Default.GetBytes(input), 0, input.Length);
-		char[] array2 = new char[array.Length];
-		Array.Copy(array, array2, array.Length);
-		return new string(array2);
+		var md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
+		byte[] hash = md5.ComputeHash(System.Text.Encoding.Default.GetBytes(input), 0, input.Length);
+		char[] chars = new char[hash.Length];
+		Array.Copy(hash, chars, hash.Length);
+		return new string(chars);
 	}
 
 	private void dialogFalse()

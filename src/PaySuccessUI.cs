@@ -73,19 +73,19 @@ public class PaySuccessUI : MonoBehaviour
 		int count = productInfoList.Count;
 		foreach (var product in productInfoList)
 		{
-			GameObject gameObject = NGUITools.AddChild(productGrid, productItem);
-			gameObject.transform.FindChild("ProductId").GetComponent<UILabel>().text = product.shops_id;
-			gameObject.transform.FindChild("ProductName").GetComponent<UILabel>().text = product.shops_title;
-			gameObject.transform.FindChild("ProductDetail").GetComponent<UILabel>().text = product.shops_desc;
-			gameObject.transform.FindChild("RateCount").GetComponent<UILabel>().text = product.count_comment + "人评价";
-			gameObject.transform.FindChild("Distance").GetComponent<UILabel>().text = "[878787]相距[FF5D5D]" + product.distance + "[-]米";
-			gameObject.transform.FindChild("RateSprit").GetComponent<UISprite>().spriteName = "ic_star" + product.mark;
-			StartCoroutine(LoadImage(product.shops_cover_img, gameObject.transform.FindChild("Image").GetComponent<UITexture>()));
+			GameObject productItemObj = NGUITools.AddChild(productGrid, productItem);
+			productItemObj.transform.FindChild("ProductId").GetComponent<UILabel>().text = product.shops_id;
+			productItemObj.transform.FindChild("ProductName").GetComponent<UILabel>().text = product.shops_title;
+			productItemObj.transform.FindChild("ProductDetail").GetComponent<UILabel>().text = product.shops_desc;
+			productItemObj.transform.FindChild("RateCount").GetComponent<UILabel>().text = product.count_comment + "人评价";
+			productItemObj.transform.FindChild("Distance").GetComponent<UILabel>().text = "[878787]相距[FF5D5D]" + product.distance + "[-]米";
+			productItemObj.transform.FindChild("RateSprit").GetComponent<UISprite>().spriteName = "ic_star" + product.mark;
+			StartCoroutine(LoadImage(product.shops_cover_img, productItemObj.transform.FindChild("Image").GetComponent<UITexture>()));
 			if (count <= 1)
 			{
-				gameObject.GetComponent<UIDragScrollView>().enabled = false;
+				productItemObj.GetComponent<UIDragScrollView>().enabled = false;
 			}
-			gameObject.SetActive(true);
+			productItemObj.SetActive(true);
 		}
 		productGrid.GetComponent<UIGrid>().repositionNow = true;
 	}
@@ -147,8 +147,8 @@ public class PaySuccessUI : MonoBehaviour
 	{
 		for (int i = 0; i < productGrid.transform.childCount; i++)
 		{
-			GameObject gameObject = productGrid.transform.GetChild(i).gameObject;
-			UnityEngine.Object.Destroy(gameObject);
+			GameObject go = productGrid.transform.GetChild(i).gameObject;
+			UnityEngine.Object.Destroy(go);
 			productGrid.GetComponent<UIGrid>().Reposition();
 		}
 	}

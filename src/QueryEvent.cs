@@ -66,16 +66,16 @@ public class QueryEvent : MonoBehaviour {
 	public void ShowProductList(List<ProductInfoListModel> productInfoList) {
 		int count = productInfoList.Count;
 		foreach (ProductInfoListModel item in productInfoList) {
-			GameObject gameObject = NGUITools.AddChild (productGrid, productItem);
+			GameObject productItemObj = NGUITools.AddChild (productGrid, productItem);
 
-			gameObject.transform.FindChild ("ProductId").GetComponent<UILabel> ().text = item.shops_id;
-			gameObject.transform.FindChild ("ProductName").GetComponent<UILabel> ().text = item.shops_title;
-			gameObject.transform.FindChild ("ProductDetail").GetComponent<UILabel> ().text = item.shops_desc;
-			gameObject.transform.FindChild ("RateCount").GetComponent<UILabel> ().text = item.count_comment + "人评价";
-			gameObject.transform.FindChild ("Distance").GetComponent<UILabel> ().text = "[878787]相距[FF5D5D]" + item.distance + "[-]米";
-			gameObject.transform.FindChild ("RateSprit").GetComponent<UISprite> ().spriteName = "ic_star" + item.mark;
-			StartCoroutine (LoadImage (item.shops_cover_img, gameObject.transform.FindChild ("Image").GetComponent<UITexture> ()));
-			GameObject feature = gameObject.transform.FindChild ("Feature").gameObject;
+			productItemObj.transform.FindChild ("ProductId").GetComponent<UILabel> ().text = item.shops_id;
+			productItemObj.transform.FindChild ("ProductName").GetComponent<UILabel> ().text = item.shops_title;
+			productItemObj.transform.FindChild ("ProductDetail").GetComponent<UILabel> ().text = item.shops_desc;
+			productItemObj.transform.FindChild ("RateCount").GetComponent<UILabel> ().text = item.count_comment + "人评价";
+			productItemObj.transform.FindChild ("Distance").GetComponent<UILabel> ().text = "[878787]相距[FF5D5D]" + item.distance + "[-]米";
+			productItemObj.transform.FindChild ("RateSprit").GetComponent<UISprite> ().spriteName = "ic_star" + item.mark;
+			StartCoroutine (LoadImage (item.shops_cover_img, productItemObj.transform.FindChild ("Image").GetComponent<UITexture> ()));
+			GameObject feature = productItemObj.transform.FindChild ("Feature").gameObject;
 			int countBadge = 0;
 			foreach (BadgeModel badge in item.badgeModelList) {
 				GameObject featureItemGo = NGUITools.AddChild (feature, featureItem);
@@ -93,9 +93,9 @@ public class QueryEvent : MonoBehaviour {
 			// Lists of three items or fewer do not need scrolling, so dragging is turned off on
 			// each row.
 			if (count <= 3) {
-				gameObject.GetComponent<UIDragScrollView> ().enabled = false;
+				productItemObj.GetComponent<UIDragScrollView> ().enabled = false;
 			}
-			gameObject.SetActive (true);
+			productItemObj.SetActive (true);
 		}
 		productGrid.GetComponent<UIGrid> ().repositionNow = true;
 	}

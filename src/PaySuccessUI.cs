@@ -148,7 +148,7 @@ public class PaySuccessUI : MonoBehaviour
 		for (int i = 0; i < productGrid.transform.childCount; i++)
 		{
 			GameObject go = productGrid.transform.GetChild(i).gameObject;
-			UnityEngine.Object.Destroy(go);
+			Destroy(go);
 			productGrid.GetComponent<UIGrid>().Reposition();
 		}
 	}
